@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Cyvotor_AudioQueue : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+
+
+}

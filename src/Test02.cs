@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Test02 : MonoBehaviour {
+	
+	/// <summary>
+	/// The initializer gives each component its own instance.
+	/// </summary>
+	public BonusData ddd = new BonusData ();
+}
