@@ -1,0 +1,25 @@
+// Stand-in for the Unity engine's Rect: a 2D rectangle (position and size).
+namespace UnityEngine
+{
+	public struct Rect
+	{
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x; this.y = y; this.width = width; this.height = height;
+		}
+
+		public float x { get; set; }
+		public float y { get; set; }
+		public float width { get; set; }
+		public float height { get; set; }
+
+		public static bool operator ==(Rect lhs, Rect rhs)
+		{
+			return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
+		}
+
+		public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
+
+		public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
+	}
+}
