@@ -1,20 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// 類型
-/// </summary>
-public enum BonusType 
-{
-    GameCoin,
-    RubyCoin,
-    GameBooster,
-    InfinityLife,
-    Life,
-    CarLibrary,
-    VipTime,
-}
-
-/// <summary>
 /// Bonus的資料
 /// </summary>
 [System.Serializable]

@@ -158,7 +158,8 @@ public enum ItemType
 	Standard = 0, //一般的item
 	MagicItem, //魔术item
 	DropItem,
-	Obstacle //障碍物
+	Obstacle, //障碍物
+	DefaultItem = Standard
 }
 
 /**
@@ -220,7 +221,8 @@ public enum ItemMoveType
 
 public enum ItemMapMoveType
 {
-	AroundRandom
+	AroundRandom,
+	SelfAndRandomLattice = AroundRandom
 }
 
 /**
@@ -314,7 +316,8 @@ public enum MatchEventType{
 public enum MatchGroupUnlockedType{
 	NotLocked,
 	Coin,
-	Gem
+	Gem,
+	StandardUnlocked = NotLocked
 }
 #endregion
 #endregion

@@ -2877,7 +2877,7 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                foreach (GameLevel.ItemData thisBonus in gameData.getCurBonus)
+                foreach (BonusData thisBonus in gameData.getCurBonus)
                 {
                     PlayerDataManager.inter.GetGameBonus(thisBonus);
                 }
@@ -2959,7 +2959,7 @@ public class GameController : MonoBehaviour
                     Vector3 linePos = itemRoot.transform.TransformPoint(GetLatticeLocalPosition(thisAddLattice));
                     targetPoss = new List<Vector3>();
                     targetPoss.Add(linePos);
-                    FllowParticles.inter.Spawn(this.gameData.movesTargetTransform.TargetGetTransform().position, targetPoss, 0, this.gameSetting.gameSoundSetting.clearMovesSound);
+                    FllowParticles.inter.Spawn(gameData.movesTargetTransform.TargetGetTransform().position, targetPoss, 0, this.gameSetting.gameSoundSetting.clearMovesSound);
                     Cyvotor_AudioManager.inter.Play(this.gameSetting.gameSoundSetting.clearMovesSound);
                     switch (gameLevel.levelLimit)
                     {
@@ -3556,7 +3556,7 @@ public class GameController : MonoBehaviour
                                         LatticeAddLayer(thisLattice, thisLayer);
                                         thisLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(thisGameItem.inLattice);
                                         Vector3 thisItemPostion = GetLatticeLocalPosition(thisLattice);
-                                        GameItemPanel.MoveItem(thisLayer.layerObject.GetComponent<GameItem>(), thisItemPostion);
+                                        GameItemPanel.MoveItem(thisLayer.layerObject.GetComponent<GameItem>(), thisItemPostion, null, 700);
                                     }
                                 }
                             }

@@ -157,8 +157,8 @@ public class GameItemPanel : Cyvotor_ComponentSingletonObject<GameItemPanel>
 
 	void CurveMove (MoveItemInfo thisMoveItemInfo, float v)
 	{
-		if (thisMoveItemInfo.moveItem.itemType == GameItemType.Special) {
-			// Special pieces spin at 500 degrees per second while they travel along the curve.
+		if (thisMoveItemInfo.moveItem.itemType == ItemType.MagicItem) {
+			// Magic items spin at 500 degrees per second while they travel along the curve.
 			thisMoveItemInfo.moveItem.transform.Rotate (new Vector3 (0f, 0f, -500f) * Time.deltaTime);
 		}
 		thisMoveItemInfo.moveItem.transform.localPosition = iTween.PointOnPath (thisMoveItemInfo.path, v);

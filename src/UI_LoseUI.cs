@@ -70,7 +70,7 @@ public class UI_LoseUI : Cyvotor_ComponentSingletonObject<UI_LoseUI>
         Cyvotor_AudioManager.inter.Play(loseAudio);
 
         //显示广告
-        Cyvotor_GoogleMobileAd.ShowInterstitial();
+        Cyvotor_GoogleMobileAd.ShowInterstitial(null);
 
         //根据关卡目标类型来显示
         switch (GameController.getGameLevel.completeType)

@@ -137,7 +137,7 @@ public class UI_PauseUI : MonoBehaviour
     {
         inter.GetComponent<Ricimi.Popup>().Open();
         // Opening the pause popup also triggers an interstitial ad.
-        Cyvotor_GoogleMobileAd.ShowInterstitial();
+        Cyvotor_GoogleMobileAd.ShowInterstitial(null);
     }
 
     /// <summary>

@@ -1,0 +1,4 @@
+// GameController imports this namespace; it holds no types.
+namespace Cyvotor_Audio
+{
+}
