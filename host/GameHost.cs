@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,6 +35,7 @@ public static class GameHost
 			UI_GameLevelSelectUI.retryLevel = false;
 			UI_GameLevelSelectUI.loadNewLevel = false;
 			MNRateUsPopup.current = null;
+			ResetStatics();
 			if (!subscribed)
 			{
 				SceneManager.sceneLoaded += (scene, mode) =>
@@ -46,6 +49,22 @@ public static class GameHost
 			UnityPlayer.Frame();
 			Settle(0f);
 		});
+	}
+
+	// Private statics that outlive UnityPlayer.Reset, set as a new process has them: the scene music's timer (it
+	// draws from Random, so a seed's boards would depend on an earlier session), the new-day flag, the sound pool.
+	static void ResetStatics()
+	{
+		const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+		foreach (string name in new[] { "isPlaying", "time", "waitTime" })
+		{
+			FieldInfo field = typeof(Cyvotor_SceneAudioPlay).GetField(name, statics);
+			field.SetValue(null, Activator.CreateInstance(field.FieldType));
+		}
+		Cyvotor_SceneAudioPlay.audioSource = null;
+		typeof(TimeManager).GetField("_isNewDay", statics).SetValue(null, false);
+		foreach (string name in new[] { "playAudios", "hideAudios" })
+			((IList)typeof(Cyvotor_AudioManager).GetField(name, statics).GetValue(null)).Clear();
 	}
 
 	// Runs one typed command and returns what it printed.

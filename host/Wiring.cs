@@ -98,7 +98,7 @@ static class Wiring
 	}
 
 	// As Unity's serializer: null serialized fields of [Serializable] classes, arrays and lists get empty values;
-	// GameObject/Transform and UI fields get a blank child named "Owner.field". Own components stay as wired.
+	// GameObject/Transform and UI fields get a blank child named "Owner.field", sprites a blank placeholder. Own components stay as wired.
 	public static void FillPending()
 	{
 		foreach (Component c in pending)
@@ -117,6 +117,7 @@ static class Wiring
 		if (type == typeof(GameObject)) return Child(owner, name);
 		if (type == typeof(Transform)) return Child(owner, name).transform;
 		if (type == typeof(RectTransform)) return Child(owner, name).AddComponent<RectTransform>();
+		if (type == typeof(Sprite)) return new Sprite { name = name };
 		if (Blanks.Contains(type)) return Child(owner, name).AddComponent(type == typeof(Graphic) ? typeof(Image) : type);
 		if (typeof(UnityEngine.Object).IsAssignableFrom(type) || type.IsAbstract) return null;
 		if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
