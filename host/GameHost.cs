@@ -52,7 +52,7 @@ public static class GameHost
 	}
 
 	// Private statics that outlive UnityPlayer.Reset, set as a new process has them: the scene music's timer (it
-	// draws from Random, so a seed's boards would depend on an earlier session), the new-day flag, the rate-us threshold, the sound pool.
+	// draws from Random, so a seed's boards would depend on an earlier session), the new-day flag, the rate-us threshold, a pending purchase, the sound pool.
 	static void ResetStatics()
 	{
 		const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
@@ -64,6 +64,9 @@ public static class GameHost
 		Cyvotor_SceneAudioPlay.audioSource = null;
 		typeof(TimeManager).GetField("_isNewDay", statics).SetValue(null, false);
 		typeof(Cyvotor_NativePop).GetField("showCount", statics).SetValue(null, 5);
+		typeof(Cyvotor_GameIAP).GetField("isPurchaseing", statics).SetValue(null, false);
+		typeof(Cyvotor_GameIAP).GetField("curGoods", statics).SetValue(null, null);
+		Cyvotor_GameIAP.onIAPPurchased = null;
 		foreach (string name in new[] { "playAudios", "hideAudios" })
 			((IList)typeof(Cyvotor_AudioManager).GetField(name, statics).GetValue(null)).Clear();
 	}
