@@ -20,6 +20,23 @@ public abstract class HostSession : IDisposable
 		return output.ToString();
 	}
 
+	// Changes the saved game (written through to the prefs file) while the game is not running.
+	protected static void Save(params (string key, object value)[] saved)
+	{
+		foreach ((string key, object value) in saved)
+			if (value is int i) UnityEngine.PlayerPrefs.SetInt(key, i);
+			else UnityEngine.PlayerPrefs.SetString(key, (string)value);
+	}
+
+	// A later launch (at Home): the first launch if none yet, quit, the saved values changed, the game started again.
+	protected string Relaunch(params (string key, object value)[] saved)
+	{
+		if (!File.Exists(prefs)) Start();
+		Run("quit");
+		Save(saved);
+		return Start();
+	}
+
 	public void Dispose()
 	{
 		UnityEngine.UnityPlayer.Reset();

@@ -10,23 +10,6 @@ using Xunit;
 // for which UI_ButtonOpenUrl opens nothing) and 40 (Facebook: an empty handler).
 public class MetaJobsTests : HostSession
 {
-	// Changes the saved game (written through to the prefs file) while the game is not running.
-	static void Save(params (string key, object value)[] saved)
-	{
-		foreach ((string key, object value) in saved)
-			if (value is int i) PlayerPrefs.SetInt(key, i);
-			else PlayerPrefs.SetString(key, (string)value);
-	}
-
-	// A later launch: the first launch, quit, the saved values changed, the game started again (at Home).
-	string Relaunch(params (string key, object value)[] saved)
-	{
-		Start();
-		Run("quit");
-		Save(saved);
-		return Start();
-	}
-
 	static string Ago(double minutes) => DateTime.Now.AddMinutes(-minutes).ToString();
 
 	static PlayerDataManager.PlayerNewDayData Daily => PlayerDataManager.inter.playerNewDayData;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -15,13 +14,10 @@ public class OutcomeJobsTests : HostSession
 
 	string Moves(string command, string list) => Run(Array.ConvertAll(list.Split(';'), s => command + " " + s));
 
-	// A later launch (Home, then the map) with these values saved.
-	void Relaunch(params (string key, int value)[] saved)
+	// A later launch with these values saved, on to the map.
+	void ToMap(params (string key, object value)[] saved)
 	{
-		if (!File.Exists(prefs)) Start();
-		Run("quit");
-		foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
-		Start();
+		Relaunch(saved);
 		Run("click StartButton");
 	}
 
@@ -32,7 +28,7 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J19_MovesRunOutThenTheContinueOfferShows()
 	{
-		Relaunch(("GameLevel_Unlock_3", 1));
+		ToMap(("GameLevel_Unlock_3", 1));
 		Run("click LevelIcon 4", "click PlayButton");
 		Assert.Equal(15, Data.gameMoves);
 		Moves("drag", Lines.Substring(0, Lines.LastIndexOf(';')));
@@ -46,7 +42,7 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J20_TimeRunsFromTheFirstTouchAndRunningOutLosesTheLevel()
 	{
-		Relaunch(("GameLevel_Unlock_2", 1));
+		ToMap(("GameLevel_Unlock_2", 1));
 		Run("click LevelIcon 3", "click PlayButton", "wait 5");
 		Assert.Equal(60, Data.getGameTimeLeft);
 		Run("swap 0 0 1 0", "wait 30");
@@ -81,7 +77,7 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J25_TheContinueOfferSellsTimeForGemsOrAVideoAndSendsThePoorToTheCoinStore()
 	{
-		Relaunch(("GameLevel_Unlock_2", 1), ("PlayerGem", 100));
+		ToMap(("GameLevel_Unlock_2", 1), ("PlayerGem", 100));
 		string[] timeOut = { "swap 0 0 1 0", "wait 61", "swap 0 0 1 0" };
 		Run("click LevelIcon 3", "click PlayButton");
 		Run(timeOut);
@@ -102,7 +98,7 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J26_OutOfMovesAfterAContinueTheLevelIsLostALifeTakenAndRetryReopensIt()
 	{
-		Relaunch(("GameLevel_Unlock_3", 1));
+		ToMap(("GameLevel_Unlock_3", 1));
 		Run("click LevelIcon 4", "click PlayButton");
 		Moves("drag", Lines);
 		Run("click ContinueVideoButton");
@@ -153,7 +149,7 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J29_TheStoreSellsForGemsAndSendsThePoorViaAnAlertToTheCoinStore()
 	{
-		Relaunch(("PlayerGem", 50));
+		ToMap(("PlayerGem", 50));
 		Assert.Contains("PurchaseCount: 3", Run("click StoreButton", "click BoosterBuy1", "show"));
 		Assert.Equal((20, 5), (Saved("PlayerGem"), Saved("GameBoosterOwnCountClearLattice")));
 		Assert.Contains("AlertInfo: Not enough gems", Run("click BoosterBuy1", "show"));
@@ -165,7 +161,7 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J30_AnUnpaidPurchaseGrantsNothing()
 	{
-		Relaunch(("PlayerLives", 4));
+		ToMap(("PlayerLives", 4));
 		// Too few gems for the lives: the coin store opens.
 		Assert.Contains("refused: not paid", Run("click MoreLivesButton", "click BuyFullLivesButton", "click CoinBuy1", "show"));
 		Assert.Equal((0, 0, 4), (Saved("PlayerGem"), Saved("PlayerCoin"), Saved("PlayerLives")));
@@ -174,12 +170,12 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J31_NoLivesOpenTheLivesStoreWhichSellsAFullSetForGemsAndOneAVideoToADailyLimit()
 	{
-		Relaunch(("PlayerLives", 0), ("PlayerGem", 100));
+		ToMap(("PlayerLives", 0), ("PlayerGem", 100));
 		Assert.Contains("FullLivesPrice: X100", Run("click LevelIcon 1", "click PlayButton", "show"));
 		Run("click BuyFullLivesButton");
 		Assert.Equal((5, 0), (Saved("PlayerLives"), Saved("PlayerGem")));
 
-		Relaunch(("PlayerLives", 3), ("Player_VideoGetLives", 9));
+		ToMap(("PlayerLives", 3), ("Player_VideoGetLives", 9));
 		Run("click MoreLivesButton", "click WatchVideoLivesButton");
 		Assert.Equal((4, 10), (Saved("PlayerLives"), Saved("Player_VideoGetLives")));
 		Assert.DoesNotContain("[ads] video", Run("click MoreLivesButton", "click WatchVideoLivesButton"));
@@ -190,7 +186,7 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J32_TheWheelSpinsFreeThenForAVideoThenForGems()
 	{
-		Relaunch(("Player_SpinWheelCount", 1), ("PlayerGem", 10));
+		ToMap(("Player_SpinWheelCount", 1), ("PlayerGem", 10));
 		int stock = Stock();
 		string shown = Run("click SpinButton", "click SpinFreeButton", "show");
 		Assert.Equal(0, Saved("Player_SpinWheelCount"));
