@@ -6,8 +6,7 @@ using Xunit;
 
 // The meta jobs (JOBS.md 1-7, 33-39): launches, daily reset, lives, the map, choosing and starting a level,
 // settings, language, rank, ads, rate-us and analytics. Between launches the saved game is changed as the
-// clock (DateTime.Now) and earlier play would have left it. No test for 38 (the stand-in platform is Linux,
-// for which UI_ButtonOpenUrl opens nothing) and 40 (Facebook: an empty handler).
+// clock (DateTime.Now) and earlier play would have left it. No test for 40 (Facebook: an empty handler).
 public class MetaJobsTests : HostSession
 {
 	static string Ago(double minutes) => DateTime.Now.AddMinutes(-minutes).ToString();
@@ -74,6 +73,13 @@ public class MetaJobsTests : HostSession
 		foreach (string text in new[] { "Coins: 120", "Gems: 35", "Lives: 3" }) Assert.Contains(text, map);
 		Assert.Equal(8, Regex.Matches(map, "LevelNumber: ").Count);
 		Assert.Contains("[scene] Home", Run("click HomeButton"));
+	}
+
+	[Fact]
+	public void TheStorePageButtonOpensTheAppStorePage()
+	{
+		Relaunch();
+		Assert.Contains("OpenURL itms-apps://itunes.apple.com/", Run("click StorePageButton"));
 	}
 
 	[Fact]

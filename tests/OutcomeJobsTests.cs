@@ -157,13 +157,16 @@ public class OutcomeJobsTests : HostSession
 		Assert.Equal((20, 5), (Saved("PlayerGem"), Saved("GameBoosterOwnCountClearLattice")));
 	}
 
-	// On this platform IAP is never connected (JOBS.md 4.10): the refusal reaches no listener of the game.
+	// A refused purchase reaches the store: the fail pop-up shows and the next purchase goes to billing again.
 	[Fact]
 	public void J30_AnUnpaidPurchaseGrantsNothing()
 	{
 		ToMap(("PlayerLives", 4));
 		// Too few gems for the lives: the coin store opens.
-		Assert.Contains("refused: not paid", Run("click MoreLivesButton", "click BuyFullLivesButton", "click CoinBuy1", "show"));
+		string shown = Run("click MoreLivesButton", "click BuyFullLivesButton", "click CoinBuy1", "show");
+		Assert.Contains("refused: not paid", shown);
+		Assert.Contains("PurchaseFailed: Purchase failed", shown);
+		Assert.Contains("refused: not paid", Run("click CoinBuy2"));
 		Assert.Equal((0, 0, 4), (Saved("PlayerGem"), Saved("PlayerCoin"), Saved("PlayerLives")));
 	}
 
