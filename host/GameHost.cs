@@ -15,10 +15,10 @@ using Object = UnityEngine.Object;
 public static class GameHost
 {
 	// After a command the host runs this much game time, then goes on while the game is still busy
-	// (scene loading, the board moving, the wheel spinning), at most MaxSettle more, then one frame
-	// so the texts show the result.
+	// (scene loading, the board moving, a booster's pops, the wheel spinning, a win clearing up to 30 leftover
+	// moves), at most MaxSettle more, then one frame so the texts show the result.
 	public const float CommandTime = 0.5f;
-	public const float MaxSettle = 30f;
+	public const float MaxSettle = 300f;
 
 	static bool subscribed;
 
@@ -178,6 +178,7 @@ public static class GameHost
 		if (wheel != null && wheel.gameObject.activeInHierarchy && wheel.status != UI_SpinWheelUI.SpinWheelStatus.Wait && wheel.status != UI_SpinWheelUI.SpinWheelStatus.Bonus) return true;
 		GameController game = GameController.inter;
 		if (scene != "Game" || game == null) return false;
+		if ((bool)typeof(GameController).GetField("isDoGameBooster", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game)) return true;
 		switch (game.gameStatus)
 		{
 			case GameStatus.InGaming: return game.gamingStatus != GamingStatus.PlayerInput && game.gamingStatus != GamingStatus.ChooseUseProps;
@@ -193,6 +194,8 @@ public static class GameHost
 			+ ", coins " + PlayerDataManager.inter.coin + ", gems " + PlayerDataManager.inter.gem);
 		foreach (Text text in Object.FindObjectsOfType<Text>())
 			if (!string.IsNullOrEmpty(text.text)) Console.WriteLine("  " + text.name + ": " + text.text);
+		foreach (GUI_SliderImage slider in Object.FindObjectsOfType<GUI_SliderImage>())
+			Console.WriteLine("  " + slider.name + ": " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
 		GameController game = GameController.inter;
 		if (SceneManager.GetActiveScene().name != "Game" || game == null) return;
 		GameData data = GameController.gameData;

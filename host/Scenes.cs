@@ -178,7 +178,9 @@ static class Scenes
 
 		UI_GameUIManager manager = Wiring.Add<UI_GameUIManager>(ui, "GameUIManager");
 		manager.RearrangeItemUI = Wiring.Text(manager.gameObject, "RearrangeBanner", "Rearrange").gameObject;
-		manager.RearrangeItemUI.AddComponent<Cyvotor_ScaleTween>();
+		Cyvotor_ScaleTween banner = manager.RearrangeItemUI.AddComponent<Cyvotor_ScaleTween>();
+		banner.fromVector = Vector3.zero;
+		banner.AddOnFinished(() => banner.gameObject.SetActive(false));
 
 		// The goal intro; the scene's animation event at the end of its tween calls Showed, which starts the game.
 		UI_GamingUI_GameLevelTargetUI intro = Wiring.Add<UI_GamingUI_GameLevelTargetUI>(ui, "LevelIntro");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -216,14 +217,16 @@ public class GameplayJobsTests : HostSession
 		float life = Data.creatureLifeLeft;
 		Run("swap 3 0 3 1"); // Three Reds in column 3.
 		Assert.Equal(life - 3f / 25, Data.creatureLifeLeft, 4);
-		Assert.Equal(Data.creatureLifeLeft, Object.FindObjectsOfType<UI_GameUI>().Single().creatureLife.sliderValue);
+		Assert.Contains("CreatureLife: " + Data.creatureLifeLeft.ToString("0.00", CultureInfo.InvariantCulture), Run("show"));
 	}
 
 	[Fact]
 	public void Job21_a_board_without_moves_is_reshuffled_and_after_4_s_idle_a_move_is_hinted()
 	{
 		Open(8);
-		Assert.Contains("RearrangeBanner: Rearrange", Run("show"));
+		// The banner grew to full size, then hid.
+		GameObject banner = Object.FindObjectsOfType<UI_GameUIManager>().Single().RearrangeItemUI;
+		Assert.Equal((false, Vector3.one), (banner.activeSelf, banner.transform.localScale));
 		Assert.NotEqual("Blue Yellow Red Red Blue Yellow", Rows()[0]); // The preset's bottom row.
 		Assert.Equal(GamingStatus.PlayerInput, GameController.inter.gamingStatus);
 
