@@ -6,8 +6,8 @@ using Xunit;
 // The jobs that end a level or spend the player's stock (JOBS.md 19-20, 24-32), driven by typed commands.
 public class OutcomeJobsTests : HostSession
 {
-	// First launch, seed 7: three wins of level 1 in a row.
-	const string Win1 = "1 0 1 1;0 2 1 2;0 4 1 4;1 3 1 4;1 1 1 2", Win2 = "1 0 1 1;1 2 2 2;0 2 1 2;1 0 2 0;1 3 2 3;1 2 1 3;3 2 4 2", Win3 = "1 0 1 1";
+	// First launch, seed 510: three wins of level 1 in a row; the first leaves 16 moves, whose clearing takes over 30 s.
+	const string Win1 = "2 3 3 3;3 4 3 5;1 0 1 1;2 3 3 3", Win2 = "2 3 3 3;1 0 1 1;2 1 3 1;2 2 2 3", Win3 = "2 3 3 3;1 0 1 1;1 4 2 4";
 	// Later launch, seed 7: lines of 3 on level 4 (Line, 15 moves, goal 20 Blue) well short of the goal; 15, then 5 more.
 	const string Lines = "4 6 5 6 6 6;0 5 1 5 2 4;2 4 2 5 2 6;1 4 2 5 3 6;3 5 3 6 4 5;5 6 5 5 6 4;3 5 4 4 5 5;2 4 2 5 3 6;1 6 2 5 3 6;2 5 2 6 3 6;2 6 3 6 4 5;0 3 1 2 2 2;2 4 3 3 4 3;1 6 2 5 2 6;2 5 3 6 4 5";
 	const string MoreLines = "2 3 3 2 4 2;4 4 4 5 4 6;3 4 4 4 4 5;6 1 5 2 6 3;1 5 1 6 2 5";
@@ -56,7 +56,8 @@ public class OutcomeJobsTests : HostSession
 	[Fact]
 	public void J24_AWinGrantsRewardsSavesStarsUnlocksAndOffersRestartCloseNext()
 	{
-		Start(7);
+		Start(510);
+		// The win screen comes straight after the winning move, once the leftover moves are cleared.
 		Assert.Contains("WinLevel: Level:1", Moves("swap", Win1) + Run("show"));
 		Assert.Equal(GameStatus.LevelPass, Status);
 		// Level 1's rewards: 50 coins always, others by chance.
