@@ -21,6 +21,7 @@ public static class GameHost
 	public const float MaxSettle = 300f;
 
 	static bool subscribed;
+	static readonly FieldInfo isDoGameBooster = typeof(GameController).GetField("isDoGameBooster", BindingFlags.Instance | BindingFlags.NonPublic);
 
 	// Resets the engine, loads "Logo" and runs until the game's first scene is up and waiting for the player.
 	public static string Start(string prefsPath, int seed)
@@ -178,7 +179,7 @@ public static class GameHost
 		if (wheel != null && wheel.gameObject.activeInHierarchy && wheel.status != UI_SpinWheelUI.SpinWheelStatus.Wait && wheel.status != UI_SpinWheelUI.SpinWheelStatus.Bonus) return true;
 		GameController game = GameController.inter;
 		if (scene != "Game" || game == null) return false;
-		if ((bool)typeof(GameController).GetField("isDoGameBooster", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game)) return true;
+		if ((bool)isDoGameBooster.GetValue(game)) return true;
 		switch (game.gameStatus)
 		{
 			case GameStatus.InGaming: return game.gamingStatus != GamingStatus.PlayerInput && game.gamingStatus != GamingStatus.ChooseUseProps;
