@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -21,14 +20,6 @@ public class GameplayJobsTests : HostSession
 		Run("click StartButton", "click LevelIcon " + level, "click PlayButton");
 		Assert.Equal(GameStatus.InGaming, GameController.inter.gameStatus);
 		Assert.Equal(level - 1, GameController.inter.gameLevel.levelID);
-	}
-
-	// The board as `show` prints it: one string per row (index = y), cells separated by one space.
-	string[] Rows()
-	{
-		return Run("show").Split('\n').Select(line => Regex.Match(line.TrimEnd('\r'), @"^ ?(\d+)  (\S.*)$"))
-			.Where(m => m.Success).OrderBy(m => int.Parse(m.Groups[1].Value))
-			.Select(m => Regex.Replace(m.Groups[2].Value.Trim(), @"\s+", " ")).ToArray();
 	}
 
 	static string Cell(string[] rows, int x, int y)

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 // A game started as the host starts it (GameHost), with a temporary PlayerPrefs file and a fixed seed.
 public abstract class HostSession : IDisposable
@@ -18,6 +20,14 @@ public abstract class HostSession : IDisposable
 		StringBuilder output = new StringBuilder();
 		foreach (string command in commands) output.Append(GameHost.Run(command));
 		return output.ToString();
+	}
+
+	// The board as `show` prints it: one string per row (index = y), cells separated by one space.
+	protected string[] Rows()
+	{
+		return Run("show").Split('\n').Select(line => Regex.Match(line.TrimEnd('\r'), @"^ ?(\d+)  (\S.*)$"))
+			.Where(m => m.Success).OrderBy(m => int.Parse(m.Groups[1].Value))
+			.Select(m => Regex.Replace(m.Groups[2].Value.Trim(), @"\s+", " ")).ToArray();
 	}
 
 	// Changes the saved game (written through to the prefs file) while the game is not running.

@@ -142,7 +142,8 @@ public class OutcomeJobsTests : HostSession
 		// Row 0 of the preset board holds 3 Red, the goal.
 		Assert.True(Data.GetGamingLevelTarget(0).playerGetCount >= 3);
 		// Row 3 holds the Bomb that the first use left: the next command sees the board after its blast too.
-		Assert.DoesNotMatch(@"(?m)^ ?\d+ .*\s-(\s|$)", Run("click BoosterSlot 2", "tap 3 3", "show"));
+		Run("click BoosterSlot 2", "tap 3 3");
+		Assert.DoesNotContain("-", string.Join(" ", Rows()).Split(' '));
 		Assert.Equal(0, Saved("GameBoosterOwnCountHorizontal"));
 		Assert.Contains("BoosterGoods1", Run("click BoosterSlot 2", "show"));
 		Assert.Equal(GamingStatus.PlayerInput, GameController.inter.gamingStatus);
