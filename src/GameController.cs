@@ -1413,7 +1413,7 @@ public class GameController : MonoBehaviour
             for (int i = this.linePopSetting.settingCount - 1; i >= 0; i--)
             {
                 LinePopSetting.LineSettingInfo thisSetting = this.linePopSetting.GetSettingInfo(i);
-                if (lineLattices.Count >= i)
+                if (lineLattices.Count > i)
                 {
                     if (thisSetting.haveAward)
                     {
@@ -1463,7 +1463,7 @@ public class GameController : MonoBehaviour
                     case LinePopSetting.SettingType.Spawn:
                         if (addLattice != null)
                         {
-                            this.LatticePop(addLattice, true, null, ItemPopType.StandardPop);
+                            yield return StartCoroutine(LatticePop(addLattice, true, null, ItemPopType.StandardPop));
                             Lattice.LatticeLayer thisLayer = GetLatticeLayer(againSetting.spawnItem);
                             this.LatticeAddLayer(addLattice, thisLayer);
                             thisLayer.layerObject.GetComponent<GameItem>().Spawn();
@@ -2373,7 +2373,7 @@ public class GameController : MonoBehaviour
                         this.AddLatticeToLineList(touchLattice);
 
                         //加载匹配层级
-                        if (touchLattice == lineLattices[lineLattices.Count - 1])
+                        if (lineLattices.Count > 0 && touchLattice == lineLattices[lineLattices.Count - 1])
                         {
                             for (int i = 0; i < fllowLineItemUI.Count; i++)
                             {

@@ -67,8 +67,9 @@ public class UI_LineLatticesUI : MonoBehaviour
     public void DrawLine(List<Lattice> lineNotes)
     {
         //隐藏多余的点
-        HidePoint(lineNotes.Count - 1);
-        // Points beyond the new last index go back to the pool; an empty line hides the renderer.
+        HidePoint(Mathf.Max(lineNotes.Count - 1, 0));
+        // Points beyond the new last index go back to the pool; an empty line hides them all, its
+        // count label and the renderer.
         if (lineNotes.Count > 0)
         {
             lineRender.gameObject.SetActive(true);
@@ -88,8 +89,8 @@ public class UI_LineLatticesUI : MonoBehaviour
             //显示文本
             if (lineCountText == null)
             {
-                // The first draw creates the count label; later draws move and update the same
-                // label.
+                // The first draw of a line creates the count label; later draws move and update the
+                // same label.
                 lineCountText = Cyvotor_ComponentSingletonObject<GameHUD>.instance.Show(lineNotes.Count.ToString(), GameController.inter.GetLatticeLocalPosition(lineNotes[lineNotes.Count - 1]));
             }
             else
@@ -99,6 +100,12 @@ public class UI_LineLatticesUI : MonoBehaviour
         }
         else
         {
+            if (lineCountText != null)
+            {
+                // A stopped tween is how GameHUD knows to hide the label and pool it again.
+                lineCountText.GetComponent<Cyvotor_ScaleTween>().enabled = false;
+                lineCountText = null;
+            }
             HideLine();
         }
     }
@@ -131,7 +138,7 @@ public class UI_LineLatticesUI : MonoBehaviour
     /// <param name="id"></param>
     private void HidePoint(int id)
     {
-        // A negative id, from an empty path, leaves all points in place.
+        // A negative id leaves all points in place.
         if (id < 0)
         {
             return;

@@ -116,14 +116,37 @@ public class GameplayJobsTests : HostSession
 	{
 		Open(4);
 		string[] before = Rows();
-		Run("drag 0 0 1 0"); // Two Blues only.
+		string released = Run("drag 0 0 1 0", "show"); // Two Blues only.
 		Assert.Equal(before, Rows());
 		Assert.Equal(15, Data.gameMoves);
+		// Released, the path's points and count label go with its line.
+		Assert.DoesNotContain("PopScore", released);
+		Assert.DoesNotContain(Object.FindObjectsOfType<UnityEngine.UI.Image>(), image => image.name.StartsWith("LinePoint"));
 
 		Run("drag 6 6 5 6 4 6 3 5 4 4 4 3"); // Six Reds, two steps diagonal.
 		Assert.Equal(14, Data.gameMoves);
 		Assert.Equal(6 * 6 * 100, Data.gameScore);
 		Assert.Contains("/Line", string.Join(" ", Rows()));
+	}
+
+	[Fact]
+	public void Job12_a_line_gets_the_award_set_for_its_own_length_and_a_spawn_award_pops_the_item_it_lands_on()
+	{
+		Open(4);
+		Run("drag 6 6 5 6 4 6 3 5 4 4"); // Five Reds: the award is set for six.
+		Assert.DoesNotContain("Line", string.Join(" ", Rows()));
+
+		Open(4);
+		GameController.inter.linePopSetting.GetSettingInfo(5).settingType = LinePopSetting.SettingType.Spawn;
+		GameItem[,] before = new GameItem[7, 7];
+		for (int x = 0; x < 7; x++)
+			for (int y = 0; y < 7; y++) before[x, y] = Item(x, y);
+		Run("drag 6 6 5 6 4 6 3 5 4 4 4 3");
+		string[] rows = Rows();
+		int awardY = Array.FindIndex(rows, row => row.Contains("/Line"));
+		int awardX = Array.FindIndex(rows[awardY].Split(' '), cell => cell.EndsWith("/Line"));
+		Lattice award = GameController.inter.getLatticeMatrix.GetLattice(awardX, awardY);
+		Assert.NotSame(before[awardX, awardY], award.GetLayer(0).layerObject.GetComponent<GameItem>());
 	}
 
 	[Fact]
