@@ -46,10 +46,10 @@ public class Cyvotor_FllowParticleSystem : MonoBehaviour
         for (int i = 0; i < targetPositions.Length; i++)
         {
             Vector3 targetPosition = targetPositions[i];
-            // Particle is a struct, so _new is a copy; setting its position does not change
-            // newParticle[i], which keeps default values.
+            // Particle is a struct, so _new is a copy that is written back into newParticle[i].
             ParticleSystem.Particle _new = newParticle[i];
             _new.position = startPoint;
+            newParticle[i] = _new;
             fllowParticleData.particleNotes[i] = new ParticleNote(_new, targetPosition);
             // Every iteration writes the same start point; only the last write matters.
             fllowParticleData.startPoint = startPoint;

@@ -60,7 +60,7 @@ public class FllowParticles : MonoBehaviour
                         moveNote.value = moveNote.value > 1 ? 1 : moveNote.value;
                         //螺旋形
                         Vector2 point = Cyvotor_Curve.GetSpiral2DPointAtTime(moveNote.pointPosition, moveNote.targetPosition, moveNote.spiralCount * moveNote.dir, moveNote.value);
-                        moveNote.note.transform.position = point;
+                        moveNote.note.transform.position = new Vector3(point.x, point.y, moveNote.targetPosition.z);
                     }
                 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -167,5 +168,20 @@ public class InterfaceRulesTests : IDisposable
 	{
 		foreach (string name in new[] { "playAudios", "hideAudios" })
 			((IList)typeof(Cyvotor_AudioManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+	}
+
+	[Fact]
+	public void Flying_notes_reach_targets_off_the_zero_plane_and_go_back_to_the_pool()
+	{
+		FllowParticles particles = new GameObject("FllowParticles").AddComponent<FllowParticles>();
+		particles.particleNote = new GameObject("ParticleNote").transform;
+		particles.particleNote.gameObject.AddComponent<TrailRenderer>();
+		UnityPlayer.Frame();
+		particles.Spawn(new Vector3(0, 0, 90), new List<Vector3> { new Vector3(300, 200, 90) });
+
+		UnityPlayer.Run(1.5f);
+		Assert.Equal(new Vector3(300, 200, 90), particles.particleNote.position);
+		Assert.Empty(particles.showFllowParticlesList);
+		Assert.False(particles.particleNote.gameObject.activeSelf);
 	}
 }
