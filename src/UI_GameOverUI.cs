@@ -79,6 +79,8 @@ public class UI_GameOverUI : Cyvotor_ComponentSingletonObject<UI_GameOverUI>
         GameController.inter.SetGameStatus(GameStatus.InGaming);
         GameController.inter.SetGamingStatus(GamingStatus.DropItem);
         Hide();
+        // The scene music that Show stopped resumes with the game.
+        Cyvotor_ComponentSingletonObject<Cyvotor_SceneAudioPlay>.instance.gameObject.SetActive(true);
 		Cyvotor_AudioManager.inter.Play ("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
         // Once this is set, Show skips the offer and opens the lose screen directly, so a level
         // gets at most one continue from this popup.

@@ -10,7 +10,7 @@ public class OutcomeJobsTests : HostSession
 	const string Win1 = "2 3 3 3;3 4 3 5;1 0 1 1;2 3 3 3", Win2 = "2 3 3 3;1 0 1 1;2 1 3 1;2 2 2 3", Win3 = "2 3 3 3;1 0 1 1;1 4 2 4";
 	// Later launch, seed 7: lines of 3 on level 4 (Line, 15 moves, goal 20 Blue) well short of the goal; 15, then 5 more.
 	const string Lines = "4 6 5 6 6 6;0 5 1 5 2 4;2 4 2 5 2 6;1 4 2 5 3 6;3 5 3 6 4 5;5 6 5 5 6 4;3 5 4 4 5 5;2 4 2 5 3 6;1 6 2 5 3 6;2 5 2 6 3 6;2 6 3 6 4 5;0 3 1 2 2 2;2 4 3 3 4 3;1 6 2 5 2 6;2 5 3 6 4 5";
-	const string MoreLines = "2 3 3 2 4 2;4 4 4 5 4 6;3 4 4 4 4 5;6 1 5 2 6 3;1 5 1 6 2 5";
+	const string MoreLines = "2 3 3 2 4 2;3 6 4 5 4 4;6 3 5 2 6 1;1 6 1 5 2 5;3 6 2 5 3 4";
 
 	string Moves(string command, string list) => Run(Array.ConvertAll(list.Split(';'), s => command + " " + s));
 
@@ -102,8 +102,11 @@ public class OutcomeJobsTests : HostSession
 		ToMap(("GameLevel_Unlock_3", 1));
 		Run("click LevelIcon 4", "click PlayButton");
 		Moves("drag", Lines);
+		Assert.False(Cyvotor_SceneAudioPlay.instance.gameObject.activeSelf);
 		Run("click ContinueVideoButton");
 		Assert.Equal((5, GameStatus.InGaming), (Data.gameMoves, Status));
+		// The music that the offer stopped plays again.
+		Assert.True(Cyvotor_SceneAudioPlay.instance.gameObject.activeSelf);
 		// The offer comes once a level.
 		string shown = Moves("drag", MoreLines) + Run("show");
 		Assert.DoesNotContain("ContinueOffer", shown);
