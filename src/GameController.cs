@@ -2937,7 +2937,7 @@ public class GameController : MonoBehaviour
                     }
                 }
             }
-            int everGroupC = Mathf.FloorToInt(defulLattices.Count / 10f);
+            int everGroupC = Mathf.Max(1, Mathf.FloorToInt(defulLattices.Count / 10f));
             List<Lattice> thisBomb = new List<Lattice>();
             List<Vector3> targetPoss = new List<Vector3>();
             for (int bombC = 0; bombC < 10; bombC++)
@@ -2952,7 +2952,7 @@ public class GameController : MonoBehaviour
                         curSurValue = gameData.getGameTimeLeft;
                         break;
                 }
-                if (curSurValue > 0)
+                if (curSurValue > 0 && bombC * everGroupC < defulLattices.Count)
                 {
                     int thisLC = UnityEngine.Random.Range(bombC * everGroupC, bombC * everGroupC + everGroupC);
                     Lattice thisAddLattice = defulLattices[thisLC];
