@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Created on first access and kept across scene loads. The times are static, so all instances
@@ -77,9 +78,9 @@ public class TimeManager : MonoBehaviour
         // On first launch "now" is used, so the first run never counts as a new day.
         if (string.IsNullOrEmpty(lastCloseAppTimeStr))
         {
-            lastCloseAppTimeStr = DateTime.Now.ToString();
+            lastCloseAppTimeStr = DateTime.Now.ToString(CultureInfo.InvariantCulture);
         }
-        lastCloseAppTime = DateTime.Parse(lastCloseAppTimeStr);
+        lastCloseAppTime = DateTime.Parse(lastCloseAppTimeStr, CultureInfo.InvariantCulture);
         TimeSpan timeSpace = new TimeSpan(DateTime.Now.Ticks) - new TimeSpan(lastCloseAppTime.Ticks);
         // A new day means at least 24 hours since the last open, not a change of calendar date.
         // Opening at 23:00 and again at 08:00 the next day does not count.
@@ -91,14 +92,14 @@ public class TimeManager : MonoBehaviour
         string getLivesTimeStr = PlayerPrefs.GetString("LastGetLivesTime");
         if (string.IsNullOrEmpty(getLivesTimeStr))
         {
-            getLivesTimeStr = DateTime.Now.ToString();
+            getLivesTimeStr = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             // Stores now as the grant time, so refills are counted from the first launch.
             SaveGetLivesTime();
         }
-        lastGetLivesTime = DateTime.Parse(getLivesTimeStr);
+        lastGetLivesTime = DateTime.Parse(getLivesTimeStr, CultureInfo.InvariantCulture);
         
         // Records this launch, so the next new-day check measures from now.
-        PlayerPrefs.SetString("LastOpenAppTime", DateTime.Now.ToString());
+        PlayerPrefs.SetString("LastOpenAppTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
         long timeValue = System.DateTime.Now.ToFileTime();
         Debug.Log("Time" + timeValue + "   " + DateTime.FromFileTime(timeValue));
     }
@@ -144,7 +145,7 @@ public class TimeManager : MonoBehaviour
     public static void SaveGetLivesTime()
     {
         lastGetLivesTime = DateTime.Now;
-        PlayerPrefs.SetString("LastGetLivesTime", lastGetLivesTime.ToString());
+        PlayerPrefs.SetString("LastGetLivesTime", lastGetLivesTime.ToString(CultureInfo.InvariantCulture));
     }
     #endregion
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,7 +10,7 @@ using Xunit;
 // clock (DateTime.Now) and earlier play would have left it. No test for 40 (Facebook: an empty handler).
 public class MetaJobsTests : HostSession
 {
-	static string Ago(double minutes) => DateTime.Now.AddMinutes(-minutes).ToString();
+	static string Ago(double minutes) => DateTime.Now.AddMinutes(-minutes).ToString(CultureInfo.InvariantCulture);
 
 	static PlayerDataManager.PlayerNewDayData Daily => PlayerDataManager.inter.playerNewDayData;
 
@@ -47,6 +48,25 @@ public class MetaJobsTests : HostSession
 		Assert.Equal(2, Daily.spinWheelCount);
 		Assert.Equal(0, Daily.videoGetLives);
 		Assert.Equal(2, PlayerPrefs.GetInt("Player_SpinWheelCount"));
+	}
+
+	[Fact]
+	public void TheSavedTimesStillReadAfterTheDeviceLanguageChanges()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+			Relaunch(("PlayerLives", 2));
+			Run("quit");
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Assert.EndsWith("[scene] Home", Start().Trim());
+			Assert.Equal(2, PlayerDataManager.inter.lives);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
