@@ -94,7 +94,8 @@ public class GameBooster : MonoBehaviour {
     /// </summary>
     public void Load()
     {
-        // Assigning through the setter saves again whenever the loaded value differs.
-        playerOwnCount = PlayerPrefs.GetInt("GameBoosterOwnCount" + m_boosterType.ToString());
+        // Assigning through the setter saves again whenever the loaded value differs; with no saved
+        // count the current one stays.
+        playerOwnCount = PlayerPrefs.GetInt("GameBoosterOwnCount" + m_boosterType.ToString(), playerOwnCount);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +34,13 @@ public class MetaJobsTests : HostSession
 		Assert.Equal(5, PlayerDataManager.inter.lives);
 		GameBoosterManager boosters = ((GameObject)Resources.Load("Settings/GameBoosterManager")).GetComponent<GameBoosterManager>();
 		Assert.Equal(5, boosters.GetBooster(4).playerOwnCount);
+
+		// A save that holds no count for a booster keeps the starting two.
+		Run("quit");
+		File.WriteAllText(prefs, "{ \"FirstOpened\": \"IsOpened\", \"PlayerLives\": 5 }");
+		Start();
+		boosters = ((GameObject)Resources.Load("Settings/GameBoosterManager")).GetComponent<GameBoosterManager>();
+		Assert.Equal(2, boosters.GetBooster(4).playerOwnCount);
 	}
 
 	[Fact]

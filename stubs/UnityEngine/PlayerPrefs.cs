@@ -19,7 +19,8 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
-		public static int GetInt(string key) => Values.TryGetValue(key, out object v) && v is int i ? i : 0;
+		public static int GetInt(string key) => GetInt(key, 0);
+		public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 		public static string GetString(string key) => Values.TryGetValue(key, out object v) && v is string s ? s : "";
 
