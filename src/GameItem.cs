@@ -415,6 +415,7 @@ public class GameItem : MonoBehaviour
 		}
 		curItemMoveType = moveType;
 		GameItemPanel.SetItemPlanel (this, GameItemPanel.ItemPanelType.DropItemPanel);
+		m_isMoving = true;
 		StartCoroutine (DoingMove (moveType));
 	}
 
@@ -438,9 +439,6 @@ public class GameItem : MonoBehaviour
 				Cyvotor_AudioManager.inter.Play (item.soundSetting.swapSound);
 				break;
 		}
-		// m_isMoving is only set after the drop delay, so StartMove during that 0.2 seconds would
-		// start a second coroutine.
-		m_isMoving = true;
 		MovePosition ();
 	}
 

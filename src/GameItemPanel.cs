@@ -88,20 +88,20 @@ public class GameItemPanel : Cyvotor_ComponentSingletonObject<GameItemPanel>
         dropMask.SetImage(GameController.getGameLevel.getLattices);
     }
     /// <summary>
-    /// Active moves run at once. Queued moves wait until their startTime. A finishing move removes
-    /// itself from the list during iteration, so the element after it is skipped for that frame.
+    /// Active moves run at once. Queued moves wait until their startTime. The lists are walked from
+    /// the end, so a finishing move that removes itself skips no other move.
     /// </summary>
     void Update ()
 	{
 		if (moveItemInfos.Count > 0) {
-			for (int i = 0; i < moveItemInfos.Count; i++) {
+			for (int i = moveItemInfos.Count - 1; i >= 0; i--) {
 				MoveItemInfo thisInfo = moveItemInfos [i];
 				UpdateMoveItemInfo (thisInfo);
 			}
 		}
 
 		if (queueMoveItemInfos.Count > 0) {
-			for (int i = 0; i < queueMoveItemInfos.Count; i++) {
+			for (int i = queueMoveItemInfos.Count - 1; i >= 0; i--) {
 				MoveItemInfo thisInfo = queueMoveItemInfos [i];
 				if (Time.time >= thisInfo.startTime) {
 					UpdateMoveItemInfo (thisInfo);
