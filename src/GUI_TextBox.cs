@@ -26,11 +26,12 @@ public class GUI_TextBox : MonoBehaviour {
 		
 		if(iconValueText != null) {
 			// A null or empty icon value hides the icon text. A non-empty value sets the text
-			// without changing whether it is active.
+			// and shows it.
 			if(string.IsNullOrEmpty(setIconValueTextStr)) {
 				iconValueText.gameObject.SetActive(false);
 			} else {
 				iconValueText.text = setIconValueTextStr;
+				iconValueText.gameObject.SetActive(true);
 			}
 		}
 		

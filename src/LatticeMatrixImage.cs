@@ -15,6 +15,9 @@ public class LatticeMatrixImage : MonoBehaviour {
     public Color imageColor = Color.white;
     public Color outlineColor = Color.white;
 
+    // The sprite that the last SetImage made, freed with its texture when the next one replaces it.
+    private Sprite madeSprite;
+
     private void Start () {
 		
 	}
@@ -65,6 +68,12 @@ public class LatticeMatrixImage : MonoBehaviour {
         texture.Apply();
 
         var newImage = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100.0f);
+        if (madeSprite != null)
+        {
+            Destroy(madeSprite.texture);
+            Destroy(madeSprite);
+        }
+        madeSprite = newImage;
         image.sprite = newImage;
         image.type = Image.Type.Simple;
         // On-screen size uses latticeSize per cell, whatever fineValue the texture has.

@@ -123,11 +123,12 @@ public class PlayerDataManager : MonoBehaviour {
             }
 
             SetValidate(ref _lives, value);
-            // SetValidate has already floored the value at 0 and saved, and this caps it at
-            // maxLives.
+            // SetValidate has already floored the value at 0 and saved; this caps it at maxLives
+            // and saves the capped value.
             if (_lives > maxLives)
             {
                 _lives = maxLives;
+                Save();
             }
         }
     }
