@@ -39,7 +39,7 @@ public class Cyvotor_GameCenter
 
         public Texture2D avatar
         {
-            get { return m_gkPlayer.SmallPhoto; }
+            get { return m_gkPlayer == null ? null : m_gkPlayer.SmallPhoto; }
         }
 
         private GK_Player m_gkPlayer;

@@ -91,9 +91,9 @@ public class UI_ItemUI_ReplacedItemUI : MonoBehaviour
             }
             go.gameObject.SetActive(true);
             go.fromVector = Vector3.zero;
-            // The target is converted into the template's local space, so every icon flies from
-            // the template's origin to the replaced cell.
-            go.toVector = itemNote.transform.InverseTransformPoint(position);
+            // The target is converted into the parent's local space, in which the tween moves the
+            // icon, so every icon flies from the parent's origin to the replaced cell.
+            go.toVector = go.transform.parent.InverseTransformPoint(position);
             go.Play();
             go.GetComponent<Cyvotor_ScaleTween>().Play();
             // A missing sprite leaves the icon without an image instead of throwing.

@@ -92,10 +92,10 @@ public class UI_RankUI : MonoBehaviour
         {
             var score = ScoreObjects[i];
             // Null scores are skipped without shifting rows, so row index matches list index and
-            // can leave gaps.
+            // can leave gaps; rows are added up to that index.
             if (score != null)
             {
-                if (i >= itemList.Count)
+                while (i >= itemList.Count)
                 {
                     GameObject newItem = Instantiate(item.gameObject, root);
                     itemList.Add(newItem.GetComponent<UI_RankUI_Item>());
