@@ -81,6 +81,24 @@ public class GameplayJobsTests : HostSession
 	}
 
 	[Fact]
+	public void Job09_a_drop_asked_again_during_its_start_delay_moves_on_until_it_lands()
+	{
+		Start();
+		GameItem piece = Item(0, 0);
+		Vector3 from = piece.transform.localPosition;
+		piece.AddMovePosition(from + new Vector3(0, 128, 0));
+		piece.AddMovePosition(from + new Vector3(0, 1280, 0));
+		piece.StartMove();
+		UnityPlayer.Frame();
+		piece.StartMove(); // As the next SetAllItemPosition does within the 0.2 s before the drop starts.
+		UnityPlayer.Run(0.4f);
+		Assert.True(piece.isMoving);
+		UnityPlayer.Run(1f);
+		Assert.False(piece.isMoving);
+		Assert.Equal(from + new Vector3(0, 1280, 0), piece.transform.localPosition);
+	}
+
+	[Fact]
 	public void Job10_four_in_a_row_leaves_a_line_item_at_the_swapped_cell_and_an_L_of_five_a_bomb()
 	{
 		Start();
