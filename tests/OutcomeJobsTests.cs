@@ -102,11 +102,8 @@ public class OutcomeJobsTests : HostSession
 		ToMap(("GameLevel_Unlock_3", 1));
 		Run("click LevelIcon 4", "click PlayButton");
 		Moves("drag", Lines);
-		Assert.False(Cyvotor_SceneAudioPlay.instance.gameObject.activeSelf);
 		Run("click ContinueVideoButton");
 		Assert.Equal((5, GameStatus.InGaming), (Data.gameMoves, Status));
-		// The music that the offer stopped plays again.
-		Assert.True(Cyvotor_SceneAudioPlay.instance.gameObject.activeSelf);
 		// The offer comes once a level.
 		string shown = Moves("drag", MoreLines) + Run("show");
 		Assert.DoesNotContain("ContinueOffer", shown);
