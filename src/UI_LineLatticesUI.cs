@@ -67,7 +67,7 @@ public class UI_LineLatticesUI : MonoBehaviour
     public void DrawLine(List<Lattice> lineNotes)
     {
         //隐藏多余的点
-        HidePoint(Mathf.Max(lineNotes.Count - 1, 0));
+        HidePoint(lineNotes.Count - 1);
         // Points beyond the new last index go back to the pool; an empty line hides them all, its
         // count label and the renderer.
         if (lineNotes.Count > 0)
@@ -138,10 +138,10 @@ public class UI_LineLatticesUI : MonoBehaviour
     /// <param name="id"></param>
     private void HidePoint(int id)
     {
-        // A negative id leaves all points in place.
+        // A negative id, from an empty path, hides every point.
         if (id < 0)
         {
-            return;
+            id = 0;
         }
         // Removing at the same index drops every point from id to the end; a path of 3 cells hides
         // points from index 2 onward.
