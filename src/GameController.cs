@@ -35,7 +35,6 @@ public class GameController : MonoBehaviour
     public OnMouseClickLattice onMouseClickLattice;
     public OnReplacedItems onReplacedItems;
     private bool m_isNewRound = false;
-    private bool haveDoITNDefulItemCount = false;
     private static GameData m_gameData;
 
     [Header("Items")]
@@ -210,16 +209,15 @@ public class GameController : MonoBehaviour
             itemManager = itemManagerPrefab.GetComponent<ItemManager>();
         }
         m_gameData = new GameData(gameLevel);
-        this.onItemLoad += new OnItemLoad(gameData.OnItemLoad);
-        this.onItemDie += new OnItemDie(gameData.OnItemDie);
-        this.onItemDie += new OnItemDie(this.onItemDeath);
-        this.onGameScoreChange += new OnGameScoreChange(gameData.OnGameScoreChange);
-        this.onGameMovesChange += new OnGameMovesChange(gameData.OnGameMovesChange);
-        this.onGameMovesChange += new OnGameMovesChange(this.onGameMovesChangeEvent);
-        this.onShowGameScoreHUD += new OnShowGameScoreHUD(this.onShowGameScoreHUDEvent);
+        this.onItemLoad += gameData.OnItemLoad;
+        this.onItemDie += gameData.OnItemDie;
+        this.onItemDie += this.onItemDeath;
+        this.onGameScoreChange += gameData.OnGameScoreChange;
+        this.onGameMovesChange += gameData.OnGameMovesChange;
+        this.onGameMovesChange += this.onGameMovesChangeEvent;
+        this.onShowGameScoreHUD += this.onShowGameScoreHUDEvent;
 
-        float sceneBottomSpace = 20;
-        sceneBottomSpace = 25;
+        float sceneBottomSpace = 25;
         float maxCount = Mathf.Max(gameLevel.xCount, gameLevel.yCount);
         GameController.UIRootPosition = -new Vector3((gameLevel.xCount * 64) - 64, (gameLevel.yCount * 64) - 140 + maxCount * sceneBottomSpace, 0);
 
@@ -697,7 +695,7 @@ public class GameController : MonoBehaviour
                     int thisAbs = Mathf.Abs(x - y);
                     Color thisGroundColor = thisAbs % 2 == 1 ? Color.white : new Color(204f / 255, 204f / 255, 204f / 255);
                     thisGround.SetColor(thisGroundColor);
-                    thisObject.transform.localPosition = new Vector3(x * 128, y * 128);
+                    thisObject.transform.localPosition = new Vector3(x * itemSize, y * itemSize);
                     thisGround.SetGround(thisLevelLattice.isGetDropItem, thisLevelLattice.isHide, gameLevel.groundSetting);
 
                     Lattice.LatticeLayer thisLayer = new Lattice.LatticeLayer();
@@ -953,11 +951,6 @@ public class GameController : MonoBehaviour
                 SideLatticesInfo thisInfo = sideLatticesInfos[i];
                 Lattice sideLattice = latticeMatrix.GetLattice(thisInfo.thisLattice, thisInfo.direction);
                 GameItem sideItem = GetFirstFullItemFromLattice(sideLattice);
-                Item sideAssetItem = null;
-                if (sideItem != null)
-                {
-                    sideAssetItem = sideItem.item;
-                }
 
                 if (IsSameComposeItem(sideItem, sameItem) && !sideLattice.isInPopCompose)
                 {
@@ -1103,9 +1096,8 @@ public class GameController : MonoBehaviour
                 case ItemSwapSetting.SwapType.AllColorItemAddHorToPop:
                 case ItemSwapSetting.SwapType.AllColorItemAddBomb:
                     Item standardItem = curSelectStandardGameItem == null ? curTouchStandardItem : curSelectStandardItem;
-                    List<Lattice> thisAllItemLattice = new List<Lattice>();
+                    List<Lattice> thisAllItemLattice = GetAllItemLattices(standardItem);
                     List<Vector3> thisVectors = new List<Vector3>();
-                    thisAllItemLattice = GetAllItemLattices(standardItem);
                     this.SetAllLatticeAlpha(0.4f);
                     for (int i = 0; i < thisAllItemLattice.Count; i++)
                     {
@@ -1409,7 +1401,7 @@ public class GameController : MonoBehaviour
     {
         if (linePopSetting != null)
         {
-            LinePopSetting.LineSettingInfo againSetting = null;
+            LinePopSetting.LineSettingInfo awardSetting = null;
             for (int i = this.linePopSetting.settingCount - 1; i >= 0; i--)
             {
                 LinePopSetting.LineSettingInfo thisSetting = this.linePopSetting.GetSettingInfo(i);
@@ -1417,13 +1409,13 @@ public class GameController : MonoBehaviour
                 {
                     if (thisSetting.haveAward)
                     {
-                        againSetting = thisSetting;
+                        awardSetting = thisSetting;
                         break;
                     }
                 }
             }
 
-            if (againSetting != null)
+            if (awardSetting != null)
             {
                 Lattice addLattice = null;
                 List<Lattice> addLatticeProb = new List<Lattice>();
@@ -1446,14 +1438,14 @@ public class GameController : MonoBehaviour
                     }
                 }
                 addLattice = addLatticeProb[UnityEngine.Random.Range(0, addLatticeProb.Count)];
-                switch (againSetting.settingType)
+                switch (awardSetting.settingType)
                 {
                     case LinePopSetting.SettingType.StandardPop:
                         break;
                     case LinePopSetting.SettingType.Composite:
                         if (addLattice != null)
                         {
-                            Lattice.LatticeLayer thisLayer = GetLatticeLayer(againSetting.spawnItem);
+                            Lattice.LatticeLayer thisLayer = GetLatticeLayer(awardSetting.spawnItem);
                             this.LatticeAddLayer(addLattice, thisLayer);
                             thisLayer.layerObject.GetComponent<GameItem>().Spawn();
                             this.AddForceToLattice(addLattice);
@@ -1464,7 +1456,7 @@ public class GameController : MonoBehaviour
                         if (addLattice != null)
                         {
                             yield return StartCoroutine(LatticePop(addLattice, true, null, ItemPopType.StandardPop));
-                            Lattice.LatticeLayer thisLayer = GetLatticeLayer(againSetting.spawnItem);
+                            Lattice.LatticeLayer thisLayer = GetLatticeLayer(awardSetting.spawnItem);
                             this.LatticeAddLayer(addLattice, thisLayer);
                             thisLayer.layerObject.GetComponent<GameItem>().Spawn();
                             this.AddForceToLattice(addLattice);
@@ -1544,19 +1536,19 @@ public class GameController : MonoBehaviour
                                                 Lattice.LatticeLayer loadLayer = GetItemLayerInGameLevel();
                                                 this.LatticeAddLayer(thisSpawnLattice, loadLayer, false);
                                                 float spawnTopDis = 300f;
-                                                float targetPos = (latticeMatrix.yCount) * itemSize + spawnTopDis * (colCount[x] - i);
+                                                float spawnY = (latticeMatrix.yCount) * itemSize + spawnTopDis * (colCount[x] - i);
                                                 Vector3 thisPostion = GetLatticeLocalPosition(thisSpawnLattice);
-                                                Vector3 spawnPosition = new Vector3(thisPostion.x, targetPos, thisPostion.z);
+                                                Vector3 spawnPosition = new Vector3(thisPostion.x, spawnY, thisPostion.z);
                                                 if (dropSpawnItems[x] != null)
                                                 {
                                                     spawnPosition = new Vector3(spawnPosition.x, dropSpawnItems[x].transform.localPosition.y + spawnTopDis, spawnPosition.z);
                                                 }
-                                                GameItem debugItem = loadLayer.layerObject.GetComponent<GameItem>();
-                                                GameItemPanel.SetItemPlanel(debugItem, GameItemPanel.ItemPanelType.DropItemPanel);
-                                                debugItem.SetPosition(spawnPosition);
-                                                debugItem.AddMovePosition(spawnPosition);
-                                                debugItem.AddMovePosition(thisPostion);
-                                                dropSpawnItems[x] = debugItem;
+                                                GameItem spawnGameItem = loadLayer.layerObject.GetComponent<GameItem>();
+                                                GameItemPanel.SetItemPlanel(spawnGameItem, GameItemPanel.ItemPanelType.DropItemPanel);
+                                                spawnGameItem.SetPosition(spawnPosition);
+                                                spawnGameItem.AddMovePosition(spawnPosition);
+                                                spawnGameItem.AddMovePosition(thisPostion);
+                                                dropSpawnItems[x] = spawnGameItem;
                                             }
                                         }
                                         colCount[x] = 0;
@@ -1665,36 +1657,34 @@ public class GameController : MonoBehaviour
     }
     private Lattice GetUpTiltDropLattice(Lattice thisLattice)
     {
-        Lattice leftUpLattice = null;
-        Lattice rightUpLattice = null;
         int dir = thisLattice.x * 1.0f / latticeMatrix.xCount > 0.5f ? -1 : 1;
         Lattice thisLeftUpLattice = latticeMatrix.GetLattice(thisLattice.x - 1, thisLattice.y + 1);
         Lattice thisRightUpLattice = latticeMatrix.GetLattice(thisLattice.x + 1, thisLattice.y + 1);
-        leftUpLattice = dir < 0 ? thisLeftUpLattice : thisRightUpLattice;
-        rightUpLattice = dir < 0 ? thisRightUpLattice : thisLeftUpLattice;
+        Lattice innerUpLattice = dir < 0 ? thisLeftUpLattice : thisRightUpLattice;
+        Lattice outerUpLattice = dir < 0 ? thisRightUpLattice : thisLeftUpLattice;
         bool haveLeftUp = false;
-        if (IsDropLattice(leftUpLattice) && IsDropLattice(rightUpLattice))
+        if (IsDropLattice(innerUpLattice) && IsDropLattice(outerUpLattice))
         {
-            if (UpHaveSpawnLattice(leftUpLattice))
+            if (UpHaveSpawnLattice(innerUpLattice))
             {
                 haveLeftUp = true;
-                return leftUpLattice;
+                return innerUpLattice;
             }
-            else if (UpHaveSpawnLattice(rightUpLattice))
+            else if (UpHaveSpawnLattice(outerUpLattice))
             {
                 haveLeftUp = true;
-                return rightUpLattice;
+                return outerUpLattice;
             }
         }
         if (!haveLeftUp)
         {
-            if (IsDropLattice(leftUpLattice))
+            if (IsDropLattice(innerUpLattice))
             {
-                return leftUpLattice;
+                return innerUpLattice;
             }
-            else if (IsDropLattice(rightUpLattice))
+            else if (IsDropLattice(outerUpLattice))
             {
-                return rightUpLattice;
+                return outerUpLattice;
             }
         }
         return null;
@@ -1902,8 +1892,8 @@ public class GameController : MonoBehaviour
                     if (thisCountInfo != null)
                     {
                         Lattice nearMatchLattice = thisCountInfo.count[0] == 1 ? thisCountInfo.lastInLattice[0] : thisCountInfo.lastInLattice[1];
-                        int index = 0;
-                        int index02 = 0;
+                        int nearX = 0;
+                        int nearY = 0;
                         for (int mx = 0; mx < thisMatrix.xCount; mx++)
                         {
                             for (int my = 0; my < thisMatrix.yCount; my++)
@@ -1911,8 +1901,8 @@ public class GameController : MonoBehaviour
                                 Lattice matrixLattice = thisMatrix.GetLattice(mx, my);
                                 if (matrixLattice == nearMatchLattice)
                                 {
-                                    index = mx;
-                                    index02 = my;
+                                    nearX = mx;
+                                    nearY = my;
                                 }
                             }
                         }
@@ -1920,8 +1910,8 @@ public class GameController : MonoBehaviour
                         {
                             LatticeMatrix newMatrix = GetMatchMatrix(x, y, thisMatch);
                             bool canSwap = false;
-                            int indexX = x + index;
-                            int indexY = y + index02;
+                            int indexX = x + nearX;
+                            int indexY = y + nearY;
                             Lattice swapLattice01 = latticeMatrix.GetLattice(indexX, indexY);
                             Lattice swapLattice02 = null;
                             switch (c)
@@ -1930,10 +1920,10 @@ public class GameController : MonoBehaviour
                                     swapLattice02 = latticeMatrix.GetLattice(indexX, indexY, LatticeMatrixDirection.Up);
                                     if (IsSwapLattice(swapLattice01, swapLattice02))
                                     {
-                                        newMatrix.SetLattice(index, index02, swapLattice02);
-                                        if (index02 + 1 < newMatrix.yCount)
+                                        newMatrix.SetLattice(nearX, nearY, swapLattice02);
+                                        if (nearY + 1 < newMatrix.yCount)
                                         {
-                                            newMatrix.SetLattice(index, index02 + 1, swapLattice01);
+                                            newMatrix.SetLattice(nearX, nearY + 1, swapLattice01);
                                         }
                                         canSwap = true;
                                     }
@@ -1942,10 +1932,10 @@ public class GameController : MonoBehaviour
                                     swapLattice02 = latticeMatrix.GetLattice(indexX, indexY, LatticeMatrixDirection.Down);
                                     if (IsSwapLattice(swapLattice01, swapLattice02))
                                     {
-                                        newMatrix.SetLattice(index, index02, swapLattice02);
-                                        if (index02 - 1 >= 0)
+                                        newMatrix.SetLattice(nearX, nearY, swapLattice02);
+                                        if (nearY - 1 >= 0)
                                         {
-                                            newMatrix.SetLattice(index, index02 - 1, swapLattice01);
+                                            newMatrix.SetLattice(nearX, nearY - 1, swapLattice01);
                                         }
                                         canSwap = true;
                                     }
@@ -1954,10 +1944,10 @@ public class GameController : MonoBehaviour
                                     swapLattice02 = latticeMatrix.GetLattice(indexX, indexY, LatticeMatrixDirection.Left);
                                     if (IsSwapLattice(swapLattice01, swapLattice02))
                                     {
-                                        newMatrix.SetLattice(index, index02, swapLattice02);
-                                        if (index - 1 >= 0)
+                                        newMatrix.SetLattice(nearX, nearY, swapLattice02);
+                                        if (nearX - 1 >= 0)
                                         {
-                                            newMatrix.SetLattice(index - 1, index02, swapLattice01);
+                                            newMatrix.SetLattice(nearX - 1, nearY, swapLattice01);
                                         }
                                         canSwap = true;
                                     }
@@ -1966,10 +1956,10 @@ public class GameController : MonoBehaviour
                                     swapLattice02 = latticeMatrix.GetLattice(indexX, indexY, LatticeMatrixDirection.Right);
                                     if (IsSwapLattice(swapLattice01, swapLattice02))
                                     {
-                                        newMatrix.SetLattice(index, index02, swapLattice02);
-                                        if (index + 1 < newMatrix.xCount)
+                                        newMatrix.SetLattice(nearX, nearY, swapLattice02);
+                                        if (nearX + 1 < newMatrix.xCount)
                                         {
-                                            newMatrix.SetLattice(index + 1, index02, swapLattice01);
+                                            newMatrix.SetLattice(nearX + 1, nearY, swapLattice01);
                                         }
                                         canSwap = true;
                                     }
@@ -2072,7 +2062,6 @@ public class GameController : MonoBehaviour
         {
             for (int my = 0; my < latticeMatrix.yCount; my++)
             {
-                List<Lattice> sameLatties = new List<Lattice>();
                 Lattice matrixLattice = latticeMatrix.GetLattice(mx, my);
 
                 //魔法道具
@@ -2085,8 +2074,7 @@ public class GameController : MonoBehaviour
                 }
 
                 //匹配
-                List<Lattice> getSame = GetSameLatticesInSide(matrixLattice);
-                sameLatties.AddRange(getSame);
+                List<Lattice> sameLatties = GetSameLatticesInSide(matrixLattice);
                 if (sameLatties.Count >= 3)
                 {
                     matchLatticeList.AddRangeLattice(sameLatties);
@@ -2158,15 +2146,15 @@ public class GameController : MonoBehaviour
     {
         for (int i = 0; i < gameData.curMoveItems.Count; i++)
         {
-            GameItem gameItem = gameData.curMoveItems[i];
-            if (gameItem.isHide)
+            GameItem moveItem = gameData.curMoveItems[i];
+            if (moveItem.isHide)
             {
-                gameItem.ClearMove();
-                gameData.curMoveItems.Remove(gameItem);
+                moveItem.ClearMove();
+                gameData.curMoveItems.Remove(moveItem);
             }
-            else if (!gameItem.needMove)
+            else if (!moveItem.needMove)
             {
-                gameData.curMoveItems.Remove(gameItem);
+                gameData.curMoveItems.Remove(moveItem);
             }
         }
         if (gameData.curMoveItems.Count <= 0)
@@ -2453,8 +2441,8 @@ public class GameController : MonoBehaviour
                 }
                 for (int i = 0; i < this.fllowLineItemUI.Count; i++)
                 {
-                    FllowLineItemInfo fllowLayer = this.fllowLineItemUI[i];
-                    fllowLayer.fllowLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(fllowLayer.startLattice);
+                    FllowLineItemInfo lineItemInfo = this.fllowLineItemUI[i];
+                    lineItemInfo.fllowLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(lineItemInfo.startLattice);
                 }
                 lineLattices.Clear();
             }
@@ -2463,9 +2451,9 @@ public class GameController : MonoBehaviour
                 Lattice touchLattice = lineLattices[lineLattices.Count - 1];
                 for (int i = 0; i < this.fllowLineItemUI.Count; i++)
                 {
-                    FllowLineItemInfo fllowLayer = this.fllowLineItemUI[i];
-                    this.LatticeRemoveLayer(fllowLayer.startLattice, fllowLayer.fllowLayer);
-                    this.LatticeAddLayer(touchLattice, fllowLayer.fllowLayer);
+                    FllowLineItemInfo lineItemInfo = this.fllowLineItemUI[i];
+                    this.LatticeRemoveLayer(lineItemInfo.startLattice, lineItemInfo.fllowLayer);
+                    this.LatticeAddLayer(touchLattice, lineItemInfo.fllowLayer);
                 }
             }
             this.fllowLineItemUI.Clear();
@@ -2719,36 +2707,36 @@ public class GameController : MonoBehaviour
         {
             return false;
         }
-        List<Lattice.LatticeLayer> swapLayers02 = GetSwapLayer(thisLattice);
-        List<Lattice.LatticeLayer> swapLayers = GetSwapLayer(targetLattice);
-        if (swapLayers.Count <= 0)
+        List<Lattice.LatticeLayer> thisSwapLayers = GetSwapLayer(thisLattice);
+        List<Lattice.LatticeLayer> targetSwapLayers = GetSwapLayer(targetLattice);
+        if (targetSwapLayers.Count <= 0)
         {
             return false;
         }
-        if (swapLayers02.Count <= 0)
+        if (thisSwapLayers.Count <= 0)
         {
             return false;
         }
         this.SetLatticeItemStatus(thisLattice, GameItemStatus.CancelSelect);
         this.SetLatticeItemStatus(targetLattice, GameItemStatus.CancelSelect);
 
-        thisLattice.RemoveRangeLayer(swapLayers02);
-        targetLattice.RemoveRangeLayer(swapLayers);
-        for (int i = 0; i < swapLayers.Count; i++)
+        thisLattice.RemoveRangeLayer(thisSwapLayers);
+        targetLattice.RemoveRangeLayer(targetSwapLayers);
+        for (int i = 0; i < targetSwapLayers.Count; i++)
         {
-            this.LatticeAddLayer(thisLattice, swapLayers[i], false);
+            this.LatticeAddLayer(thisLattice, targetSwapLayers[i], false);
             Vector3 targetPosition = GetLatticeLocalPosition(targetLattice.x, targetLattice.y);
             Vector3 thisLatticePosition = GetLatticeLocalPosition(thisLattice.x, thisLattice.y);
-            GameItem swapItem = swapLayers[i].layerObject.GetComponent<GameItem>();
+            GameItem swapItem = targetSwapLayers[i].layerObject.GetComponent<GameItem>();
             swapItem.AddMovePosition(targetPosition);
             swapItem.AddMovePosition(thisLatticePosition);
         }
-        for (int i = 0; i < swapLayers02.Count; i++)
+        for (int i = 0; i < thisSwapLayers.Count; i++)
         {
-            this.LatticeAddLayer(targetLattice, swapLayers02[i], false);
+            this.LatticeAddLayer(targetLattice, thisSwapLayers[i], false);
             Vector3 thisPosition = GetLatticeLocalPosition(thisLattice.x, thisLattice.y);
             Vector3 targetLatticePosition = GetLatticeLocalPosition(targetLattice.x, targetLattice.y);
-            GameItem swapItem = swapLayers02[i].layerObject.GetComponent<GameItem>();
+            GameItem swapItem = thisSwapLayers[i].layerObject.GetComponent<GameItem>();
             swapItem.AddMovePosition(thisPosition);
             swapItem.AddMovePosition(targetLatticePosition);
         }
@@ -2939,7 +2927,6 @@ public class GameController : MonoBehaviour
             }
             int everGroupC = Mathf.Max(1, Mathf.FloorToInt(defulLattices.Count / 10f));
             List<Lattice> thisBomb = new List<Lattice>();
-            List<Vector3> targetPoss = new List<Vector3>();
             for (int bombC = 0; bombC < 10; bombC++)
             {
                 int curSurValue = 0;
@@ -2957,7 +2944,7 @@ public class GameController : MonoBehaviour
                     int thisLC = UnityEngine.Random.Range(bombC * everGroupC, bombC * everGroupC + everGroupC);
                     Lattice thisAddLattice = defulLattices[thisLC];
                     Vector3 linePos = itemRoot.transform.TransformPoint(GetLatticeLocalPosition(thisAddLattice));
-                    targetPoss = new List<Vector3>();
+                    List<Vector3> targetPoss = new List<Vector3>();
                     targetPoss.Add(linePos);
                     FllowParticles.inter.Spawn(gameData.movesTargetTransform.TargetGetTransform().position, targetPoss, 0, this.gameSetting.gameSoundSetting.clearMovesSound);
                     Cyvotor_AudioManager.inter.Play(this.gameSetting.gameSoundSetting.clearMovesSound);
@@ -3212,8 +3199,8 @@ public class GameController : MonoBehaviour
         {
             return false;
         }
-        Lattice.LatticeLayer thisItem = GetStandardItemLayer(thisLattice);
-        if (thisItem == null)
+        Lattice.LatticeLayer standardLayer = GetStandardItemLayer(thisLattice);
+        if (standardLayer == null)
         {
             return false;
         }
@@ -3222,7 +3209,7 @@ public class GameController : MonoBehaviour
             return false;
         }
 
-        GameItem thisItemUI = thisItem.layerObject.GetComponent<GameItem>();
+        GameItem thisItemUI = standardLayer.layerObject.GetComponent<GameItem>();
         if (excludeItems.Contains(thisItemUI.item))
         {
             return false;
@@ -3338,7 +3325,6 @@ public class GameController : MonoBehaviour
     {
         bool canPop = true;
         GameItem thisGameItem = thisLatticeLayer.layerObject.GetComponent<GameItem>();
-        Item thisItem = thisGameItem.item;
         if (thisGameItem.itemType == ItemType.DropItem)
         {
             if (!thisLattice.isGetDropItem)
@@ -3423,7 +3409,6 @@ public class GameController : MonoBehaviour
 
                 break;
             case ItemMagicType.ColorPop:
-                List<Lattice> allPopItemLattice = new List<Lattice>();
                 List<Vector3> targetPositions = new List<Vector3>();
                 if (sameItem == null)
                 {
@@ -3434,13 +3419,13 @@ public class GameController : MonoBehaviour
                         sameItem = randomStandardLayer.layerObject.GetComponent<GameItem>().getItem;
                     }
                 }
-                allPopItemLattice = GetAllItemLattices(sameItem);
+                List<Lattice> allPopItemLattice = GetAllItemLattices(sameItem);
                 this.SetAllLatticeAlpha(0.4f);
                 for (int i = 0; i < allPopItemLattice.Count; i++)
                 {
-                    Lattice thisLattice01 = allPopItemLattice[i];
-                    targetPositions.Add(this.itemRoot.transform.TransformPoint(GetLatticeLocalPosition(thisLattice01)));
-                    this.SetLatticeAlpha(thisLattice01, 1f);
+                    Lattice popLattice = allPopItemLattice[i];
+                    targetPositions.Add(this.itemRoot.transform.TransformPoint(GetLatticeLocalPosition(popLattice)));
+                    this.SetLatticeAlpha(popLattice, 1f);
                 }
 
                 this.SetLatticeItemStatus(thisLattice, GameItemStatus.OnHighlight);
@@ -3618,22 +3603,22 @@ public class GameController : MonoBehaviour
                     {
                         if (thisLattice.GetLayer(thisLC).layerObject != null)
                         {
-                            GameItem menuItem = thisLattice.GetLayer(thisLC).layerObject.GetComponent<GameItem>();
-                            if (menuItem.needMove)
+                            GameItem thisGameItem = thisLattice.GetLayer(thisLC).layerObject.GetComponent<GameItem>();
+                            if (thisGameItem.needMove)
                             {
                                 if (thisLattice == curselectLattice)
                                 {
-                                    menuItem.StartMove(ItemMoveType.None);
+                                    thisGameItem.StartMove(ItemMoveType.None);
                                 }
                                 else if (thisLattice == curTouchLattice)
                                 {
-                                    menuItem.StartMove(ItemMoveType.Swap);
+                                    thisGameItem.StartMove(ItemMoveType.Swap);
                                 }
                                 else
                                 {
-                                    menuItem.StartMove(ItemMoveType.Drop);
+                                    thisGameItem.StartMove(ItemMoveType.Drop);
                                 }
-                                gameData.curMoveItems.Add(menuItem);
+                                gameData.curMoveItems.Add(thisGameItem);
                             }
 
                         }
@@ -4083,16 +4068,16 @@ public class GameController : MonoBehaviour
         }
         for (int i = centerLattice.x; i < centerLattice.x + maxCount; i++)
         {
-            Lattice upLattice = latticeMatrix.GetLattice(centerLattice.x + indexC, centerLattice.y);
-            Lattice downLattice = latticeMatrix.GetLattice(centerLattice.x - indexC, centerLattice.y);
+            Lattice rightLattice = latticeMatrix.GetLattice(centerLattice.x + indexC, centerLattice.y);
+            Lattice leftLattice = latticeMatrix.GetLattice(centerLattice.x - indexC, centerLattice.y);
 
-            if (!Lattice.IsNull(upLattice))
+            if (!Lattice.IsNull(rightLattice))
             {
-                result.Add(upLattice);
+                result.Add(rightLattice);
             }
-            if (!Lattice.IsNull(downLattice))
+            if (!Lattice.IsNull(leftLattice))
             {
-                result.Add(downLattice);
+                result.Add(leftLattice);
             }
             indexC++;
         }
@@ -4182,10 +4167,10 @@ public class GameController : MonoBehaviour
     {
         for (int i = 0; i < gameData.curMoveItems.Count; i++)
         {
-            GameItem gameItem = gameData.curMoveItems[i];
-            if (gameItem.needMove)
+            GameItem moveItem = gameData.curMoveItems[i];
+            if (moveItem.needMove)
             {
-                gameItem.ClearMove();
+                moveItem.ClearMove();
             }
         }
     }
@@ -4481,7 +4466,6 @@ public class GameController : MonoBehaviour
 
     public void SetAllItemDepth()
     {
-        int margin = 0;
         for (int y = latticeMatrix.yCount - 1; y >= 0; y--)
         {
             for (int x = 0; x < latticeMatrix.xCount; x++)
@@ -4503,7 +4487,6 @@ public class GameController : MonoBehaviour
                         }
                     }
                 }
-                margin++;
             }
         }
     }
