@@ -471,8 +471,7 @@ public class GameData {
 		List<GameLevelSpawnItems> allCanLoadItem = GetAllCanLoadItemInfo(designationItemType, itemType, spawnType);
 		if (allCanLoadItem.Count > 0) {
 			// Uniform random choice among the eligible spawn entries; null when none are eligible.
-			GameLevelSpawnItems back = allCanLoadItem[Random.Range(0, allCanLoadItem.Count)];
-			return back;
+			return allCanLoadItem[Random.Range(0, allCanLoadItem.Count)];
 		}
 		return null;
 	}

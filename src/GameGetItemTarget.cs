@@ -28,11 +28,11 @@ public class GameGetItemTarget : GameGetTarget {
 		}
 	}
 
-	public void SetTargetIcon(ItemSprite targetTexture) {
-		if (targetTexture == null) {
+	public void SetTargetIcon(ItemSprite targetSprite) {
+		if (targetSprite == null) {
 			return;
 		}
-		targetIcon.sprite = targetTexture.sprite;
+		targetIcon.sprite = targetSprite.sprite;
 	}
 
 	public void SetLabel(string str) {

@@ -273,14 +273,14 @@ public class GameItem : MonoBehaviour
 		SetCount (1);
 	}
 
-	public void SetItemSprite(ItemSprite texture){
-		if (texture == null) {
+	public void SetItemSprite(ItemSprite itemSprite){
+		if (itemSprite == null) {
 			return;
 		}
-		if (texture.sprite == null) {
+		if (itemSprite.sprite == null) {
 			return;
 		}
-		itemImage.sprite = texture.sprite;
+		itemImage.sprite = itemSprite.sprite;
 		// Size is the item's base size times its lattice footprint. For example, width 80 with
 		// scaleX 2 gives 160.
 		itemImage.rectTransform.sizeDelta = new Vector2 (item.width*scaleX, item.height*scaleY);
@@ -803,27 +803,27 @@ public class GameItem : MonoBehaviour
 		// True only if no cell of the footprint holds a layer of itemBoolean.item. A missing cell
 		// makes the result false.
 		case ItemBooleanType.LatticeNoItem:
-			bool hasItem = true;
+			bool noItem = true;
 			for(int i = inLattice.x; i < inLattice.x + scaleX; i++){
 				for(int j = inLattice.y; j < inLattice.y + scaleY; j++){
 					Lattice temp = GameController.inter.getLatticeMatrix.GetLattice(i,j);
 					if(Lattice.IsNull(temp)){
-						hasItem = false;
+						noItem = false;
 						break;
 					}
 					if(temp.layerCount > 0){
 						Lattice.LatticeLayer hasLayer = GameController.inter.GetItemLayer(temp, itemBoolean.item);
 						if(hasLayer != null){
-							hasItem = false;
+							noItem = false;
 							break;
 						}
 					}
 				}
-				if(!hasItem){
+				if(!noItem){
 					break;
 				}
 			}
-			if(hasItem){
+			if(noItem){
 				return true;
 			}
 			break;
@@ -868,7 +868,7 @@ public class GameItem : MonoBehaviour
 		if (thisEffect == null) {
 			return;
 		}
-		GameObject obj = Instantiate (thisEffect.gameObject, transform.parent) as GameObject;
+		GameObject obj = Instantiate (thisEffect.gameObject, transform.parent);
 		obj.transform.position = transform.position;
 		obj.GetComponent<ItemEffect> ().Play ();
 	}
@@ -942,8 +942,8 @@ public class GameItem : MonoBehaviour
 				}
 			}
 			if (items.Count > 0) {
-				Item item = items [Random.Range (0, items.Count)];
-				SetAssignExpandMatchItem (item);
+				Item pickedItem = items [Random.Range (0, items.Count)];
+				SetAssignExpandMatchItem (pickedItem);
 			}
 		}
 	}

@@ -48,8 +48,7 @@ public class GameItemPanel : Cyvotor_ComponentSingletonObject<GameItemPanel>
 		public Vector3 getTargetPosition {
 			get {
 				if (targetTransform != null) {
-					Vector3 tra = GameItemPanel.inter.moveItemPlanel.transform.InverseTransformPoint (targetTransform.position);
-                    return tra*scale;
+					return GameItemPanel.inter.moveItemPlanel.transform.InverseTransformPoint (targetTransform.position) * scale;
 				}
 				return targetPosition;
 			}
@@ -120,7 +119,7 @@ public class GameItemPanel : Cyvotor_ComponentSingletonObject<GameItemPanel>
 	{
 		// Gives the fraction of the move elapsed. It can go above 1, and each move method clamps
 		// or finishes on that.
-		float clacPer = ((Time.time - thisMoveItemInfo.startTime) * 1f) / (thisMoveItemInfo.moveTime);
+		float clacPer = (Time.time - thisMoveItemInfo.startTime) / thisMoveItemInfo.moveTime;
 		switch (thisMoveItemInfo.moveData.moveType) {
 		case ItemMoveType.None:
 		case ItemMoveType.Line:
@@ -177,26 +176,26 @@ public class GameItemPanel : Cyvotor_ComponentSingletonObject<GameItemPanel>
 	/// </summary>
 	void ScaleCurveMove (MoveItemInfo thisMoveItemInfo)
 	{
-		Vector3 minScale = Vector3.one * 1.6f;
+		Vector3 peakScale = Vector3.one * 1.6f;
 		Vector3 targetScale = Vector3.one;
 		float t = Time.time - thisMoveItemInfo.startTime;
 		float stopTime = 0.3f;		//	停止动作时间固定0.3s
-		float moveTime = 0.7f;
+		float moveStartTime = 0.7f;
 
-		float maxPer = t / stopTime;
-		maxPer = maxPer > 1 ? 1 : maxPer;
-		if (t >= moveTime) {
-			float v = ((Time.time - thisMoveItemInfo.startTime - moveTime) * 1f) / (thisMoveItemInfo.moveTime);
+		float growProgress = t / stopTime;
+		growProgress = growProgress > 1 ? 1 : growProgress;
+		if (t >= moveStartTime) {
+			float v = (Time.time - thisMoveItemInfo.startTime - moveStartTime) / thisMoveItemInfo.moveTime;
 			v = v > 1 ? 1 : v;
 			CurveMove (thisMoveItemInfo, v);
-			float maxScale = 1 / Mathf.Min (thisMoveItemInfo.moveItem.scaleX, thisMoveItemInfo.moveItem.scaleY);
-			Vector3 maxVector = maxScale * Vector3.one;
-			targetScale = minScale + (maxVector - minScale) * v;
+			float endScale = 1 / Mathf.Min (thisMoveItemInfo.moveItem.scaleX, thisMoveItemInfo.moveItem.scaleY);
+			Vector3 endScaleVector = endScale * Vector3.one;
+			targetScale = peakScale + (endScaleVector - peakScale) * v;
 			thisMoveItemInfo.moveItem.transform.localScale = targetScale;
 		} else {
-			targetScale = Vector3.one + (minScale - Vector3.one) * maxPer;
+			targetScale = Vector3.one + (peakScale - Vector3.one) * growProgress;
 			thisMoveItemInfo.moveItem.transform.localScale = targetScale;
-			float rotationZ = 360 * maxPer;
+			float rotationZ = 360 * growProgress;
 			// Sin over one full turn swings the tilt from 0 up to 12, down to -12, and back to 0
 			// degrees.
 			float clacRotation = Mathf.Sin (rotationZ / 180f * Mathf.PI);
@@ -348,8 +347,7 @@ public class GameItemPanel : Cyvotor_ComponentSingletonObject<GameItemPanel>
 			Vector3 v1 = from + Vector3.down * 128f + v * 128f;
 			Vector3 v2 = (to - from) * 0.5f + from;
 			v2 = new Vector3 (to.x, v2.y, v2.z);
-			Vector3[] pathArray = new Vector3[]{ from, v1, v2, to };
-			moveInfo.path = pathArray;
+			moveInfo.path = new Vector3[]{ from, v1, v2, to };
 			moveInfo.pathLenght = iTween.PathLength (moveInfo.path);
 			break;
 		}

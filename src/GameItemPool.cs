@@ -66,21 +66,21 @@ public class GameItemPool : MonoBehaviour
     /// <summary>
     /// Hiding twice has no effect because of the isHide check.
     /// </summary>
-    public void HideObject(GameItem go)
+    public void HideObject(GameItem item)
     {
-        if (go.isHide)
+        if (item.isHide)
         {
             return;
         }
-        if (!hideItem.Contains(go))
+        if (!hideItem.Contains(item))
         {
-            hideItem.Add(go);
-            go.isHide = true;
-            go.transform.position = transform.position;
+            hideItem.Add(item);
+            item.isHide = true;
+            item.transform.position = transform.position;
         }
-        if (showItem.Contains(go))
+        if (showItem.Contains(item))
         {
-            showItem.Remove(go);
+            showItem.Remove(item);
         }
     }
 }

@@ -38,7 +38,6 @@ public class IntVector2
     /// </summary>
     public IntVector2 New()
     {
-        IntVector2 newVector = new IntVector2(this.x, this.y);
-        return newVector;
+        return new IntVector2(this.x, this.y);
     }
 }

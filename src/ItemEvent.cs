@@ -89,8 +89,8 @@ public class ItemEvent
 		// Guards stale levels, such as when the item has since lost levels.
 		if( itemLevel < item.itemLevelCount )
 		{
-			ItemSprite level = item.GetItemLevelSprite( itemLevel );
-			return level == null ? null : level.sprite;
+			ItemSprite levelSprite = item.GetItemLevelSprite( itemLevel );
+			return levelSprite == null ? null : levelSprite.sprite;
 		}
 		
 		return null;
@@ -104,7 +104,7 @@ public class ItemEvent
 		ItemEvent newEvent = new ItemEvent();
 		newEvent.Copy( this );
 		
-		return newEvent as ItemEvent;
+		return newEvent;
 	}
 
 	public virtual void Copy( ItemEvent copyData )

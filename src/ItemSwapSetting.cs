@@ -108,9 +108,9 @@ public class ItemSwapSetting : MonoBehaviour
     {
         for (int i = switchDatas.Count - 1; i >= 0; --i)
         {
-            SwapData sd = switchDatas[i];
-            bool i01 = false;
-            bool i02 = false;
+            SwapData swapData = switchDatas[i];
+            bool hasItem01 = false;
+            bool hasItem02 = false;
             //获取到格子01上的物品类型
             for (int j = 0; j < lattice01.layerCount; j++)
             {
@@ -119,18 +119,16 @@ public class ItemSwapSetting : MonoBehaviour
                 GameItem itemCache = currLayer.layerObject == null ? null : currLayer.layerObject.GetComponent<GameItem>();
                 if (itemCache != null)
                 {
-                    bool typeCached = false;
                     // The first layer holding a recognised item ends the scan, so one cell can
                     // satisfy only one side of the rule.
-                    if (IsSameItem(itemCache, sd.item01))
+                    if (IsSameItem(itemCache, swapData.item01))
                     {
-                        i01 = true;
-                        typeCached = true;
+                        hasItem01 = true;
                         break;
                     }
-                    if (!typeCached && IsSameItem(itemCache, sd.item02))
+                    if (IsSameItem(itemCache, swapData.item02))
                     {
-                        i02 = true;
+                        hasItem02 = true;
                         break;
                     }
                 }
@@ -142,25 +140,23 @@ public class ItemSwapSetting : MonoBehaviour
                 GameItem itemCache = currLayer.layerObject == null ? null : currLayer.layerObject.GetComponent<GameItem>();
                 if (itemCache != null)
                 {
-                    bool typeCached = false;
                     // A side already filled by the first cell is not filled again, so both cells
                     // must supply different sides; two cells holding only item01 do not match.
-                    if (!i01 && IsSameItem(itemCache, sd.item01))
+                    if (!hasItem01 && IsSameItem(itemCache, swapData.item01))
                     {
-                        i01 = true;
-                        typeCached = true;
+                        hasItem01 = true;
                         break;
                     }
-                    if (!typeCached && !i02 && IsSameItem(itemCache, sd.item02))
+                    if (!hasItem02 && IsSameItem(itemCache, swapData.item02))
                     {
-                        i02 = true;
+                        hasItem02 = true;
                         break;
                     }
                 }
             }
-            if (i01 && i02)
+            if (hasItem01 && hasItem02)
             {
-                return sd;
+                return swapData;
             }
 
         }

@@ -62,19 +62,19 @@ public class LatticeMatrixImage : MonoBehaviour {
                 SetPixel(texture, xx, yy, thisColor, fineValue);
             }
         }
-        //3.Apply the change to texture
+        // Apply the change to texture
         texture.wrapMode = TextureWrapMode.Repeat;
         texture.filterMode = FilterMode.Bilinear;
         texture.Apply();
 
-        var newImage = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100.0f);
+        var newSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100.0f);
         if (madeSprite != null)
         {
             Destroy(madeSprite.texture);
             Destroy(madeSprite);
         }
-        madeSprite = newImage;
-        image.sprite = newImage;
+        madeSprite = newSprite;
+        image.sprite = newSprite;
         image.type = Image.Type.Simple;
         // On-screen size uses latticeSize per cell, whatever fineValue the texture has.
         Vector2 size = new Vector2(x * latticeSize, y * latticeSize);

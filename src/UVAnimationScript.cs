@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UVAnimationScript : MonoBehaviour
 {
-    private float time;
+    private float lastFrameTime;
     public float scrollSpeed = 5;
     private float offsetX;
     private float offsetY;
@@ -26,9 +26,9 @@ public class UVAnimationScript : MonoBehaviour
 
         // scrollSpeed is the seconds between frames, not a speed; larger values animate slower.
         // With the default 5, each frame holds for five seconds.
-        if (Time.time - time > scrollSpeed)
+        if (Time.time - lastFrameTime > scrollSpeed)
         {
-            time = Time.time;
+            lastFrameTime = Time.time;
 
             offsetX += 1f / countX;
             if (offsetX > 1f - 1f / countX)
