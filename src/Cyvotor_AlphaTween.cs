@@ -16,9 +16,7 @@ public class Cyvotor_AlphaTween : Cyvotor_TweenBase {
 	
 		if(isPlaying) {
 
-			float f = currentCurveValue;
-
-			PlayAtTime(f);
+			PlayAtTime(currentCurveValue);
 		}
 	}
 

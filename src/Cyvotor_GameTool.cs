@@ -121,12 +121,12 @@ public class Cyvotor_GameTool
             for (int i = 0; i < Camera.allCameras.Length; i++)
             {
                 Camera thisCamera = Camera.allCameras[i];
-                int flag = thisCamera.cullingMask;
+                int cullingMask = thisCamera.cullingMask;
                 int layer = obj.layer;
                 for (int j = 0; j < 32; j++)
                 {
                     // Bit j of the culling mask is set when the camera draws layer j.
-                    int r = (flag >> j) & 1;
+                    int r = (cullingMask >> j) & 1;
                     if (r == 1)
                     {
                         if(j == layer)

@@ -53,7 +53,7 @@ public class Cyvotor_GoogleMobileAd : MonoBehaviour
     {
         get
         {
-            if (UnityEngine.Advertisements.Advertisement.IsReady())
+            if (Advertisement.IsReady())
             {
                 return true;
             }
@@ -91,7 +91,7 @@ public class Cyvotor_GoogleMobileAd : MonoBehaviour
                 gameId = "YOUR_IOS_GAME_ID";
                 break;
         }
-        UnityEngine.Advertisements.Advertisement.Initialize(gameId);
+        Advertisement.Initialize(gameId);
         LoadInterstitial();
         LoadVideo();
         // Set only after every step above has run, so an exception part way leaves Init retryable

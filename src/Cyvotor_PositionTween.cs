@@ -18,9 +18,7 @@ public class Cyvotor_PositionTween : Cyvotor_TweenBase {
 	
 		if(isPlaying) {
 
-			float f = currentCurveValue;
-
-			PlayAtTime(f);
+			PlayAtTime(currentCurveValue);
 
 			if(!isPlaying && hideOnFinish) {
 				gameObject.SetActive(false);

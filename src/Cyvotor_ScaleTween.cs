@@ -15,9 +15,7 @@ public class Cyvotor_ScaleTween : Cyvotor_TweenBase {
 	
 		if(isPlaying) {
 
-			float f = currentCurveValue;
-
-			PlayAtTime(f);
+			PlayAtTime(currentCurveValue);
 		}
 	}
 

@@ -106,8 +106,7 @@ public class FllowParticles : MonoBehaviour
             }
             if(showObject == null)
             {
-                GameObject particlenote = Instantiate(particleNote.gameObject, this.transform);
-                showObject = particlenote.transform;
+                showObject = Instantiate(particleNote.gameObject, this.transform).transform;
             }
             showObject.transform.position = spawnPosition;
             showObject.name = "ParticleNote:" + i;
@@ -115,7 +114,7 @@ public class FllowParticles : MonoBehaviour
             moveNote.targetPosition = targetVectors[i];
             moveNote.pointPosition = spawnPosition;
             // Picks -1 or 1 at random so notes spiral in either direction.
-            int[] values = new int[2] { -1, 1 };
+            int[] values = new int[] { -1, 1 };
             moveNote.dir = values[Random.Range(0, values.Length)];
             moveNote.spiralCount = spiralCount;
             moveNotes.Add(moveNote);

@@ -34,7 +34,7 @@ public class InitScript : MonoBehaviour {
         if (string.IsNullOrEmpty( PlayerPrefs.GetString("FirstOpened")))
         {
             //玩家角色生命数设置为5
-            PlayerDataManager.inter.lives = 5;
+            PlayerDataManager.inter.lives = PlayerDataManager.maxLives;
             //玩家角色掉落数据重置为0
             PlayerDataManager.inter.playerNewDayData.Reset();
 

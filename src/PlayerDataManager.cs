@@ -80,7 +80,7 @@ public class PlayerDataManager : MonoBehaviour {
             // Spinning is allowed while free turns remain, or while the video spin for the day has
             // not been used.
             if (playerNewDayData.spinWheelCount > 0
-                || playerNewDayData.videoGetSpinWheel < 1) { return true; }
+                || playerNewDayData.videoGetSpinWheel < maxVideoGetSpinWheelCount) { return true; }
             return false;
         }
     }

@@ -5,5 +5,5 @@ public class Test02 : MonoBehaviour {
 	/// <summary>
 	/// The initializer gives each component its own instance.
 	/// </summary>
-	public BonusData ddd = new BonusData ();
+	public BonusData bonusData = new BonusData ();
 }

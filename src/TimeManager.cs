@@ -100,7 +100,7 @@ public class TimeManager : MonoBehaviour
         
         // Records this launch, so the next new-day check measures from now.
         PlayerPrefs.SetString("LastOpenAppTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
-        long timeValue = System.DateTime.Now.ToFileTime();
+        long timeValue = DateTime.Now.ToFileTime();
         Debug.Log("Time" + timeValue + "   " + DateTime.FromFileTime(timeValue));
     }
     private void Save()
