@@ -46,9 +46,8 @@ public class UI_GameBoosterManagerUI : Cyvotor_ComponentSingletonObject<UI_GameB
                 _gameBooster.Load();
             }
 
-            UI_GameBoosterUI _gameBoosterUICache = null;
             GameObject boosterObj = Instantiate(gameBoosterUI.gameObject, boosterUIGrid);
-            _gameBoosterUICache = boosterObj.GetComponent<UI_GameBoosterUI>();
+            UI_GameBoosterUI _gameBoosterUICache = boosterObj.GetComponent<UI_GameBoosterUI>();
             _gameBoosterUICache.SetPropsData(_gameBooster);
             _gameBoosterUICache.GetComponent<GUI_Button>().SetNewListener(OnPropUI_OnClick);
             boosterUIs[i] = _gameBoosterUICache;

@@ -98,7 +98,7 @@ public class UI_GameLevelLineInfo : MonoBehaviour
 
 	private void Awake()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -107,12 +107,11 @@ public class UI_GameLevelLineInfo : MonoBehaviour
 	/// </summary>
 	public Vector3 GetPoint(int levelCount, int id)
 	{
-		LinePointData linePointData = null;
 		for (int i = 0; i < levelPoints.Count; i++)
 		{
 			if (m_levelPoints[i].pointCount == levelCount)
 			{
-				linePointData = m_levelPoints[i];
+				LinePointData linePointData = m_levelPoints[i];
 				if (id < linePointData.pointCount)
 				{
 					return linePointData.GetPoint(id);

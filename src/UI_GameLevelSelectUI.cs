@@ -80,7 +80,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 	{
 		// Ratio of a 16:9 reference to the screen aspect, eased 48% toward 1; e.g. a 1080x2160
 		// screen gives 0.889, then 0.889 + 0.111*0.48 ≈ 0.942.
-		scaleValue = 1.7777778f / ((float)Screen.height * 1f / (float)Screen.width);
+		scaleValue = 1.7777778f / ((float)Screen.height / Screen.width);
 		scaleValue += (1f - scaleValue) * 0.48f;
 	}
 
@@ -120,10 +120,10 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 					}
 					else
 					{
-						Cyvotor_PositionTween component = playerIcon.GetComponent<Cyvotor_PositionTween>();
-						component.fromVector = preOpenLevelIcon.position;
-						component.toVector = curOpenLevelIcon.position;
-						component.Play();
+						Cyvotor_PositionTween markerTween = playerIcon.GetComponent<Cyvotor_PositionTween>();
+						markerTween.fromVector = preOpenLevelIcon.position;
+						markerTween.toVector = curOpenLevelIcon.position;
+						markerTween.Play();
 						playerIconIsMove = true;
 					}
 				}
@@ -140,15 +140,15 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 		}
 		coinTextBox.SetText(PlayerDataManager.inter.coin.ToString());
 		diamTextBox.SetText(PlayerDataManager.inter.gem.ToString());
-		string text = PlayerDataManager.inter.lives.ToString();
-		string text2 = "FULL";
+		string livesText = PlayerDataManager.inter.lives.ToString();
+		string timerText = "FULL";
 		// Below five lives, shows the countdown to the next life out of a 1800-second interval;
 		// e.g. 600 seconds elapsed shows 1200 seconds left.
-		if (PlayerDataManager.inter.lives < 5)
+		if (PlayerDataManager.inter.lives < PlayerDataManager.maxLives)
 		{
-			text2 = Cyvotor_GameTool.TimeString(1800 - TimeManager.inter.getLastLivesTimeSpace, 2);
+			timerText = Cyvotor_GameTool.TimeString(PlayerDataManager.getLivesTime - TimeManager.inter.getLastLivesTimeSpace, 2);
 		}
-		lifeTextBox.SetText(text2, text);
+		lifeTextBox.SetText(timerText, livesText);
 	}
 
 	/// <summary>
@@ -159,18 +159,18 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 	{
 		for (int i = 0; i < backgroundMpas.Count; i++)
 		{
-			Transform transform = backgroundMpas[i];
-			float y = base.transform.InverseTransformPoint(transform.position).y;
+			Transform background = backgroundMpas[i];
+			float y = transform.InverseTransformPoint(background.position).y;
 			if (Mathf.Abs(y) < 3200f)
 			{
-				if (!transform.gameObject.activeSelf)
+				if (!background.gameObject.activeSelf)
 				{
-					transform.gameObject.SetActive(true);
+					background.gameObject.SetActive(true);
 				}
 			}
-			else if (transform.gameObject.activeSelf)
+			else if (background.gameObject.activeSelf)
 			{
-				transform.gameObject.SetActive(false);
+				background.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -191,12 +191,12 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 			CenterOnLeveIcon(curOpenLevelIcon);
 			// Content height is the summed group heights plus 700 of margin.
 			mapScroll.content.sizeDelta = new Vector2(mapScroll.content.sizeDelta.x, mapLenght + 700f);
-			Vector3 vector = mapScroll.content.transform.InverseTransformPoint(curOpenLevelIcon.position);
+			Vector3 iconPosition = mapScroll.content.transform.InverseTransformPoint(curOpenLevelIcon.position);
 			// Maps the icon's fraction of content height around the centre with a 0.538 spread;
 			// e.g. 0.75 becomes 0.5 + 0.5*0.538 = 0.769.
-			float num = vector.y / mapScroll.content.sizeDelta.y;
-			num = (num - 0.5f) / 0.5f * 0.538f + 0.5f;
-			mapScroll.verticalNormalizedPosition = num;
+			float scrollPosition = iconPosition.y / mapScroll.content.sizeDelta.y;
+			scrollPosition = (scrollPosition - 0.5f) / 0.5f * 0.538f + 0.5f;
+			mapScroll.verticalNormalizedPosition = scrollPosition;
 			if (loadNewLevel)
 			{
 				// After a new unlock the marker starts on the previous icon so it can walk to the
@@ -209,7 +209,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 			}
 			int height = gameLevelMapData[gameLevelMapData.Length - 1].height;
 			// Lower drag limit leaves 70% of the last map section's height visible.
-			levelMapUI_DragPanel.SetMaxMin((float)(-mapLenght) + (float)height * 0.7f, 1000f);
+			levelMapUI_DragPanel.SetMaxMin(-mapLenght + height * 0.7f, 1000f);
 			playerIcon.gameObject.SetActive(true);
 		}
 		else
@@ -220,77 +220,76 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 
 	private void ShowGroupLevels(GameLevelGroup levelGroup, int groupID)
 	{
-		UI_GameLevelLineInfo uI_GameLevelLineInfo = null;
-		GameLevelMapData gameLevelMapData = null;
+		UI_GameLevelLineInfo lineInfo = null;
+		GameLevelMapData mapData = null;
 		if (groupID < this.gameLevelMapData.Length)
 		{
-			gameLevelMapData = this.gameLevelMapData[groupID];
+			mapData = this.gameLevelMapData[groupID];
 		}
 		else
 		{
 			// Group IDs beyond the map data wrap around by modulo; e.g. 7 groups of data and group
 			// 9 uses entry 2.
-			int num = groupID - this.gameLevelMapData.Length * (int)((float)groupID * 1f / (float)this.gameLevelMapData.Length);
-			if (num < this.gameLevelMapData.Length)
+			int wrappedID = groupID % this.gameLevelMapData.Length;
+			if (wrappedID < this.gameLevelMapData.Length)
 			{
-				gameLevelMapData = this.gameLevelMapData[num];
+				mapData = this.gameLevelMapData[wrappedID];
 			}
 			else
 			{
-				gameLevelMapData = this.gameLevelMapData[this.gameLevelMapData.Length - 1];
+				mapData = this.gameLevelMapData[this.gameLevelMapData.Length - 1];
 			}
 		}
-		if (gameLevelMapData != null)
+		if (mapData != null)
 		{
-			uI_GameLevelLineInfo = gameLevelMapData.lineInfo;
+			lineInfo = mapData.lineInfo;
 		}
 		else
 		{
-			uI_GameLevelLineInfo = this.gameLevelMapData[0].lineInfo;
+			lineInfo = this.gameLevelMapData[0].lineInfo;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(gameLevelMapData.background, mapRoot.transform);
-		gameObject.transform.localPosition = new Vector3(0f, mapLenght, 0f);
-		backgroundMpas.Add(gameObject.transform);
+		GameObject groupBackground = Instantiate(mapData.background, mapRoot.transform);
+		groupBackground.transform.localPosition = new Vector3(0f, mapLenght, 0f);
+		backgroundMpas.Add(groupBackground.transform);
 		sky.localPosition = new Vector3(0f, mapLenght + 1050f, 0f);
 		// The path points feed PointOnPath below, but its result is overwritten by the fixed
 		// per-count point.
-		Vector3[] array = uI_GameLevelLineInfo.linePoints.ToArray();
+		Vector3[] pathPoints = lineInfo.linePoints.ToArray();
 		for (int i = 0; i < levelGroup.levelCount; i++)
 		{
 			GameLevel level = levelGroup.GetLevel(i);
-			GameObject gameObject2 = null;
-			gameObject2 = UnityEngine.Object.Instantiate(levelIcon.gameObject, gameObject.transform);
-			levelIconList.Add(gameObject2.GetComponent<UI_GameLevelIcon>());
-			UI_GameLevelIcon component = gameObject2.GetComponent<UI_GameLevelIcon>();
-			component.SetLevel(level);
-			component.GetComponent<GUI_Button>().SetNewListener(levelIcon_OnClick);
+			GameObject iconObj = Instantiate(levelIcon.gameObject, groupBackground.transform);
+			levelIconList.Add(iconObj.GetComponent<UI_GameLevelIcon>());
+			UI_GameLevelIcon icon = iconObj.GetComponent<UI_GameLevelIcon>();
+			icon.SetLevel(level);
+			icon.GetComponent<GUI_Button>().SetNewListener(levelIcon_OnClick);
 			// Spreads levels evenly over the path from 0 to 1; a single level sits at 0 to avoid
 			// dividing by zero.
-			float t = ((levelGroup.levelCount > 1) ? ((float)i * 1f / ((float)levelGroup.levelCount - 1f)) : 0f);
-			Vector3 vector = iTween.PointOnPath(array, t);
-			vector = uI_GameLevelLineInfo.GetPoint(levelGroup.levelCount, i);
-			Vector3 position = gameObject.transform.InverseTransformPoint(vector);
-			gameObject2.transform.localPosition = position;
+			float t = ((levelGroup.levelCount > 1) ? ((float)i / (levelGroup.levelCount - 1)) : 0f);
+			Vector3 iconPoint = iTween.PointOnPath(pathPoints, t);
+			iconPoint = lineInfo.GetPoint(levelGroup.levelCount, i);
+			Vector3 position = groupBackground.transform.InverseTransformPoint(iconPoint);
+			iconObj.transform.localPosition = position;
 			// The point is placed relative to the background, then scaled by scaleValue about the
 			// background origin.
-			gameObject2.transform.position += gameObject.transform.position;
-			gameObject2.transform.localPosition = new Vector3(gameObject2.transform.localPosition.x * scaleValue, gameObject2.transform.localPosition.y * scaleValue, gameObject2.transform.localPosition.z);
+			iconObj.transform.position += groupBackground.transform.position;
+			iconObj.transform.localPosition = new Vector3(iconObj.transform.localPosition.x * scaleValue, iconObj.transform.localPosition.y * scaleValue, iconObj.transform.localPosition.z);
 			// Levels are visited in order, so curOpenLevelIcon ends as the last unlocked level and
 			// preOpenLevelIcon as the one before it.
 			if (level.isUnlock)
 			{
 				preOpenLevelIcon = curOpenLevelIcon;
-				curOpenLevelIcon = gameObject2.transform;
+				curOpenLevelIcon = iconObj.transform;
 			}
 		}
 		// mapLenght grows by each group's height and is the y offset where the next group's
 		// background is placed.
-		mapLenght += gameLevelMapData.height;
+		mapLenght += mapData.height;
 	}
 
 	private void CenterOnLeveIcon(Transform centerIcon)
 	{
-		if (!(centerIcon == null))
+		if (centerIcon != null)
 		{
 			levelMapUI_DragPanel.CenterOn(centerIcon);
 		}
@@ -300,15 +299,15 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 	{
 		if (!loadNewLevel)
 		{
-			UI_GameLevelIcon component = go.GetComponent<UI_GameLevelIcon>();
+			UI_GameLevelIcon icon = go.GetComponent<UI_GameLevelIcon>();
 			// In the editor any level can be opened; on devices only unlocked ones.
 			if (Application.isEditor)
 			{
-				Cyvotor_ComponentSingletonObject<UI_GameLevelTargetUI>.instance.Show(go.GetComponent<UI_GameLevelIcon>().getGameLevel);
+				UI_GameLevelTargetUI.instance.Show(icon.getGameLevel);
 			}
-			else if (component.getGameLevel.isUnlock)
+			else if (icon.getGameLevel.isUnlock)
 			{
-				Cyvotor_ComponentSingletonObject<UI_GameLevelTargetUI>.instance.Show(go.GetComponent<UI_GameLevelIcon>().getGameLevel);
+				UI_GameLevelTargetUI.instance.Show(icon.getGameLevel);
 			}
 		}
 	}
@@ -317,7 +316,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 	{
 		if (!PlayerDataManager.inter.isFullLives)
 		{
-			Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Show(UI_StoreManagerUI.StoreType.Lives);
+			UI_StoreManagerUI.instance.Show(UI_StoreManagerUI.StoreType.Lives);
 		}
 	}
 
@@ -326,18 +325,18 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 		// The gem store only opens on iPhone.
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Show(UI_StoreManagerUI.StoreType.Coin);
+			UI_StoreManagerUI.instance.Show(UI_StoreManagerUI.StoreType.Coin);
 		}
 	}
 
 	public void storeButton_OnClick()
 	{
-		Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Show(UI_StoreManagerUI.StoreType.Booster);
+		UI_StoreManagerUI.instance.Show(UI_StoreManagerUI.StoreType.Booster);
 	}
 
 	public void spinButton_OnClick()
 	{
-		Cyvotor_ComponentSingletonObject<UI_SpinWheelUI>.instance.Show();
+		UI_SpinWheelUI.instance.Show();
 	}
 
 	public void giftButton_OnClick()
@@ -346,7 +345,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 
 	public void settingButton_OnClick()
 	{
-		Cyvotor_SingletonObject<UI_GameSettingUI_Main>.instance.Show();
+		UI_GameSettingUI_Main.instance.Show();
 	}
 
 	public void GoHomeButtonOnClick()

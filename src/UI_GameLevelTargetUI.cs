@@ -25,8 +25,6 @@ public class UI_GameLevelTargetUI : Cyvotor_ComponentSingletonObject<UI_GameLeve
 
     private GameLevel showLevel;
 
-    private static GUI_Button.OnGUI_ButtonEventClick bd;
-
     public GameLevel curShowLevel
     {
         get
@@ -50,7 +48,7 @@ public class UI_GameLevelTargetUI : Cyvotor_ComponentSingletonObject<UI_GameLeve
         }
         else
         {
-            Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Show(UI_StoreManagerUI.StoreType.Lives);
+            UI_StoreManagerUI.instance.Show(UI_StoreManagerUI.StoreType.Lives);
         }
     }
 
@@ -90,17 +88,16 @@ public class UI_GameLevelTargetUI : Cyvotor_ComponentSingletonObject<UI_GameLeve
                 targetIconRoot.SetActive(true);
                 for (int l = 0; l < level.levelTargetCount; l++)
                 {
-                    ItemSprite uIShowSprite = level.GetLevelTarget(l).targetItem.GetUIShowSprite();
-                    Sprite icon = ((uIShowSprite == null) ? null : uIShowSprite.sprite);
+                    ItemSprite targetSprite = level.GetLevelTarget(l).targetItem.GetUIShowSprite();
                     // Goal icons are reused between shows and only created when this level needs
                     // more than exist.
                     if (l >= getTargetList.Count)
                     {
-                        GameObject gameObject = Object.Instantiate(getTarget.gameObject, targetIconRoot.transform);
-                        getTargetList.Add(gameObject.GetComponent<GameGetItemTarget>());
+                        GameObject targetObj = Instantiate(getTarget.gameObject, targetIconRoot.transform);
+                        getTargetList.Add(targetObj.GetComponent<GameGetItemTarget>());
                     }
                     GameGetItemTarget gameGetItemTarget = getTargetList[l];
-                    gameGetItemTarget.SetTargetIcon(uIShowSprite);
+                    gameGetItemTarget.SetTargetIcon(targetSprite);
                     gameGetItemTarget.SetLabel(level.GetLevelTarget(l).targetCount.ToString());
                     gameGetItemTarget.gameObject.SetActive(true);
                 }
@@ -111,7 +108,7 @@ public class UI_GameLevelTargetUI : Cyvotor_ComponentSingletonObject<UI_GameLeve
                 reaperTargetUI.SetActive(true);
                 break;
         }
-        Cyvotor_AudioManager.inter.Play(showAudio, false, false, 0f);
+        Cyvotor_AudioManager.inter.Play(showAudio);
     }
 
     public override void Hide()
@@ -129,7 +126,7 @@ public class UI_GameLevelTargetUI : Cyvotor_ComponentSingletonObject<UI_GameLeve
         // Clicking a booster the player has none of opens the booster store.
         if (gameBooster.playerOwnCount <= 0)
         {
-            Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Show(UI_StoreManagerUI.StoreType.Booster);
+            UI_StoreManagerUI.instance.Show(UI_StoreManagerUI.StoreType.Booster);
         }
     }
 }

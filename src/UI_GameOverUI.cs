@@ -38,7 +38,7 @@ public class UI_GameOverUI : Cyvotor_ComponentSingletonObject<UI_GameOverUI>
         }
         else
         {
-            Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Show(UI_StoreManagerUI.StoreType.Coin);
+            UI_StoreManagerUI.instance.Show(UI_StoreManagerUI.StoreType.Coin);
         }
 
     }
@@ -47,7 +47,7 @@ public class UI_GameOverUI : Cyvotor_ComponentSingletonObject<UI_GameOverUI>
     public void closeButton_OnClick()
 	{
 		Hide ();
-        Cyvotor_ComponentSingletonObject<UI_LoseUI>.instance.Show();
+        UI_LoseUI.instance.Show();
     }
 
     private void RewardVideoEvent(Cyvotor_GoogleMobileAd.VideoShowResult showResult)
@@ -80,7 +80,7 @@ public class UI_GameOverUI : Cyvotor_ComponentSingletonObject<UI_GameOverUI>
         GameController.inter.SetGamingStatus(GamingStatus.DropItem);
         Hide();
         // The scene music that Show stopped resumes with the game.
-        Cyvotor_ComponentSingletonObject<Cyvotor_SceneAudioPlay>.instance.gameObject.SetActive(true);
+        Cyvotor_SceneAudioPlay.instance.gameObject.SetActive(true);
 		Cyvotor_AudioManager.inter.Play ("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
         // Once this is set, Show skips the offer and opens the lose screen directly, so a level
         // gets at most one continue from this popup.
@@ -103,15 +103,15 @@ public class UI_GameOverUI : Cyvotor_ComponentSingletonObject<UI_GameOverUI>
             }
 
             this.GetComponent<Ricimi.Popup>().Open();
-            Cyvotor_AudioManager.inter.Play(showAudio, false, false, 0f);
+            Cyvotor_AudioManager.inter.Play(showAudio);
 
             // The scene music is stopped and hidden while the popup's own sound plays.
-            Cyvotor_ComponentSingletonObject<Cyvotor_SceneAudioPlay>.instance.Stop();
-            Cyvotor_ComponentSingletonObject<Cyvotor_SceneAudioPlay>.instance.gameObject.SetActive(false);
+            Cyvotor_SceneAudioPlay.instance.Stop();
+            Cyvotor_SceneAudioPlay.instance.gameObject.SetActive(false);
         }
         else
         {
-            Cyvotor_ComponentSingletonObject<UI_LoseUI>.instance.Show();
+            UI_LoseUI.instance.Show();
         }
 
     }

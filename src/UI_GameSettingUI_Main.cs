@@ -16,7 +16,7 @@ public class UI_GameSettingUI_Main : Cyvotor_SingletonObject<UI_GameSettingUI_Ma
     private void Start()
     {
         SetInstance(this);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         musicButton.onValueChanged.AddListener(musicButton_OnClick);
         soundButton.onValueChanged.AddListener(soundButton_OnClick);
         showMusicButton();
@@ -26,13 +26,13 @@ public class UI_GameSettingUI_Main : Cyvotor_SingletonObject<UI_GameSettingUI_Ma
     private void musicButton_OnClick(float v)
     {
         // Sliders act as on/off switches: only a value of exactly 1 means on.
-        Cyvotor_AudioManager.musiceOff = ((v == 1f) ? false : true);
+        Cyvotor_AudioManager.musiceOff = v != 1f;
         showMusicButton();
     }
 
     private void soundButton_OnClick(float v)
     {
-        Cyvotor_AudioManager.soundOff = ((v == 1f) ? false : true);
+        Cyvotor_AudioManager.soundOff = v != 1f;
         ShowSoundButton();
     }
 
@@ -62,7 +62,7 @@ public class UI_GameSettingUI_Main : Cyvotor_SingletonObject<UI_GameSettingUI_Ma
 
     public void Show()
     {
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         GetComponent<Ricimi.Popup>().Open();
     }
 

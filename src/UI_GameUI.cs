@@ -82,8 +82,8 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                 targetItemUIs = new GameGetItemTarget[GameController.gameData.targetCount];
                 for (int j = 0; j < GameController.gameData.targetCount; j++)
                 {
-                    GameObject gameObject = Object.Instantiate(levelTargetItemUI.gameObject, targetItemUIGrid);
-                    GameGetItemTarget gameGetItemTarget = gameObject.GetComponent<GameGetItemTarget>();
+                    GameObject targetObj = Instantiate(levelTargetItemUI.gameObject, targetItemUIGrid);
+                    GameGetItemTarget gameGetItemTarget = targetObj.GetComponent<GameGetItemTarget>();
                     targetItemUIs[j] = gameGetItemTarget;
                     targetItemUIs[j].SetTargetIcon(GameController.gameData.GetTargetItemSprite(j));
                     targetItemUIs[j].SetLabel(GameController.gameData.GetTargetRemainingItemString(j));
@@ -137,7 +137,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                     for (int i = 0; i < targetItemUIs.Length; i++)
                     {
                         GameGetItemTarget gameGetItemTarget = targetItemUIs[i];
-                        if (!(gameGetItemTarget == null))
+                        if (gameGetItemTarget != null)
                         {
                             gameGetItemTarget.SetLabel(GameController.gameData.GetTargetRemainingItemString(i));
                             if (GameController.gameData.GetTargetItemCompose(i) && !gameGetItemTarget.isShowCompose)
@@ -159,10 +159,10 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                 break;
             case GameLevelLimitType.Time:
                 {
-                    int getGameTimeLeft = GameController.gameData.getGameTimeLeft;
+                    int timeLeft = GameController.gameData.getGameTimeLeft;
                     // At ten seconds or less the label flashes and the warning sound loops while
                     // playing and sound is on.
-                    if (getGameTimeLeft <= 10)
+                    if (timeLeft <= 10)
                     {
                         if (!timeColorTween.enabled)
                         {
@@ -186,7 +186,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                         timeColorTween.enabled = false;
                         movesLabel.color = timeTextColor;
                     }
-                    movesLabel.text = getGameTimeLeft.ToString();
+                    movesLabel.text = timeLeft.ToString();
                     break;
                 }
         }
@@ -200,10 +200,10 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                 // The bar is split 30%, 30% and 40% between star thresholds; e.g. thresholds 1000
                 // and 2000 with score 1500 gives 0.3*0.5 + 0.3 = 0.45.
                 case 0:
-                    scoreBar.fillAmount = 0.3f * ((float)GameController.gameData.gameScore * 1f / (float)GameController.getGameLevel.GetStarScore(0));
+                    scoreBar.fillAmount = 0.3f * ((float)GameController.gameData.gameScore / GameController.getGameLevel.GetStarScore(0));
                     break;
                 case 1:
-                    scoreBar.fillAmount = 0.3f * ((float)(GameController.gameData.gameScore - GameController.getGameLevel.GetStarScore(0)) * 1f / (float)(GameController.getGameLevel.GetStarScore(1) - GameController.getGameLevel.GetStarScore(0))) + 0.3f;
+                    scoreBar.fillAmount = 0.3f * ((float)(GameController.gameData.gameScore - GameController.getGameLevel.GetStarScore(0)) / (GameController.getGameLevel.GetStarScore(1) - GameController.getGameLevel.GetStarScore(0))) + 0.3f;
                     // Each star lights and animates only once, when its sprite is first switched.
                     if (scoreStar[0].sprite != starDefulSprite)
                     {
@@ -212,7 +212,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                     }
                     break;
                 case 2:
-                    scoreBar.fillAmount = 0.4f * ((float)(GameController.gameData.gameScore - GameController.getGameLevel.GetStarScore(1)) * 1f / (float)(GameController.getGameLevel.GetStarScore(2) - GameController.getGameLevel.GetStarScore(1))) + 0.6f;
+                    scoreBar.fillAmount = 0.4f * ((float)(GameController.gameData.gameScore - GameController.getGameLevel.GetStarScore(1)) / (GameController.getGameLevel.GetStarScore(2) - GameController.getGameLevel.GetStarScore(1))) + 0.6f;
                     if (scoreStar[1].sprite != starDefulSprite)
                     {
                         scoreStar[1].sprite = starDefulSprite;
@@ -281,7 +281,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                     thisTarget.GetComponent<Cyvotor_TweenRuntime>().Play();
                     if (i < showTargetAudios.Length)
                     {
-                        Cyvotor_AudioManager.inter.Play(showTargetAudios[i], false, false);
+                        Cyvotor_AudioManager.inter.Play(showTargetAudios[i]);
                     }
                     yield return new WaitForSeconds(0.3f);
                 }

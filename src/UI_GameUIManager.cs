@@ -53,8 +53,8 @@ public class UI_GameUIManager : MonoBehaviour
         switch (changeGameStatus)
         {
             case GameStatus.StartGame:
-                Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.ShowTarget();
-                Cyvotor_ComponentSingletonObject<UI_GameBoosterManagerUI>.instance.Show();
+                UI_GameUI.instance.ShowTarget();
+                UI_GameBoosterManagerUI.instance.Show();
                 break;
             // Pass shows the win popup, while Compose only swaps the background music for the win
             // clip.
@@ -63,11 +63,11 @@ public class UI_GameUIManager : MonoBehaviour
                 break;
             case GameStatus.LevelCompose:
                 // Music is stopped first so the win clip is not heard over it.
-                Cyvotor_ComponentSingletonObject<Cyvotor_SceneAudioPlay>.instance.StopMusic();
+                Cyvotor_SceneAudioPlay.instance.StopMusic();
                 Cyvotor_AudioManager.inter.Play(winAudio);
                 break;
             case GameStatus.LevelLose:
-                Cyvotor_ComponentSingletonObject<UI_GameOverUI>.instance.Show();
+                UI_GameOverUI.instance.Show();
                 break;
         }
     }
@@ -75,7 +75,7 @@ public class UI_GameUIManager : MonoBehaviour
     void OnShowGameScoreHUD(int score ,Vector3 showPosition)
     {
         // The score is shown as plain text at the position the controller supplies.
-        Cyvotor_ComponentSingletonObject<GameHUD>.instance.Show(score.ToString(),showPosition);
+        GameHUD.instance.Show(score.ToString(),showPosition);
     }
 
 }

@@ -78,9 +78,8 @@ public class UI_GamingUI_GameLevelTargetUI : MonoBehaviour
                 for (int i = 0; i < GameController.getGameLevel.levelTargetCount; i++)
                 {
                     GameLevelTarget target = GameController.getGameLevel.GetLevelTarget(i);
-                    GameGetItemTarget gameGetItemTarget = null;
                     GameObject go = Instantiate(targetItemUI.gameObject, itemGrid);
-                    gameGetItemTarget = go.GetComponent<GameGetItemTarget>();
+                    GameGetItemTarget gameGetItemTarget = go.GetComponent<GameGetItemTarget>();
                     gameGetItemTarget.SetTargetIcon(target.targetItem.GetUIShowSprite());
                     gameGetItemTarget.SetLabel(target.targetCount.ToString());
                 }

@@ -74,31 +74,31 @@ public class UI_ItemUI_ReplacedItemUI : MonoBehaviour
     {
         for (int i = 0; i < replacedLattice.Count; i++)
         {
-            Cyvotor_PositionTween go = null;
+            Cyvotor_PositionTween tween = null;
             //获取位置
             Vector3 position = GameController.inter.GetLatticeWorldPosition(replacedLattice[i]);
             if (hideTweenPosition.Count > 0)
             {
                 // Idle icons are reused before any new copy is made, so the number of icons only
                 // grows to the largest number flying at once.
-                go = hideTweenPosition[0];
+                tween = hideTweenPosition[0];
                 hideTweenPosition.RemoveAt(0);
             }
             else
             {
                 GameObject newGo = Instantiate(itemNote.gameObject, itemsRoot.transform);
-                go = newGo.GetComponent<Cyvotor_PositionTween>();
+                tween = newGo.GetComponent<Cyvotor_PositionTween>();
             }
-            go.gameObject.SetActive(true);
-            go.fromVector = Vector3.zero;
+            tween.gameObject.SetActive(true);
+            tween.fromVector = Vector3.zero;
             // The target is converted into the parent's local space, in which the tween moves the
             // icon, so every icon flies from the parent's origin to the replaced cell.
-            go.toVector = go.transform.parent.InverseTransformPoint(position);
-            go.Play();
-            go.GetComponent<Cyvotor_ScaleTween>().Play();
+            tween.toVector = tween.transform.parent.InverseTransformPoint(position);
+            tween.Play();
+            tween.GetComponent<Cyvotor_ScaleTween>().Play();
             // A missing sprite leaves the icon without an image instead of throwing.
-            go.GetComponent<UnityEngine.UI.Image>().sprite = replaceItem.GetUIShowSprite()?.sprite;
-            showTweenPosition.Add(go);
+            tween.GetComponent<UnityEngine.UI.Image>().sprite = replaceItem.GetUIShowSprite()?.sprite;
+            showTweenPosition.Add(tween);
         }
     }
 }

@@ -91,11 +91,11 @@ public class UI_LineLatticesUI : MonoBehaviour
             {
                 // The first draw of a line creates the count label; later draws move and update the
                 // same label.
-                lineCountText = Cyvotor_ComponentSingletonObject<GameHUD>.instance.Show(lineNotes.Count.ToString(), GameController.inter.GetLatticeLocalPosition(lineNotes[lineNotes.Count - 1]));
+                lineCountText = GameHUD.instance.Show(lineNotes.Count.ToString(), GameController.inter.GetLatticeLocalPosition(lineNotes[lineNotes.Count - 1]));
             }
             else
             {
-                Cyvotor_ComponentSingletonObject<GameHUD>.instance.LabelShow(lineNotes.Count.ToString(), GameController.inter.GetLatticeLocalPosition(lineNotes[lineNotes.Count - 1]), lineCountText);
+                GameHUD.instance.LabelShow(lineNotes.Count.ToString(), GameController.inter.GetLatticeLocalPosition(lineNotes[lineNotes.Count - 1]), lineCountText);
             }
         }
         else

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 /// <summary>
 /// 失败显示UI
@@ -27,7 +26,6 @@ public class UI_LoseUI : Cyvotor_ComponentSingletonObject<UI_LoseUI>
     public AudioClip loseAudio;
 
     private List<Cyvotor_ScaleTween> targetIconTweenScales = new List<Cyvotor_ScaleTween>();
-    private static UnityAction be;
 
     void Start()
     {

@@ -51,7 +51,7 @@ public class UI_PauseUI : MonoBehaviour
     {
         // Leaving asks for confirmation first; the life cost is only applied if the player
         // confirms.
-        Cyvotor_ComponentSingletonObject<UI_AlertUI>.instance.Show(UI_AlertUI.AlertType.QuitGame, HomeButtonEvent);
+        UI_AlertUI.instance.Show(UI_AlertUI.AlertType.QuitGame, HomeButtonEvent);
     }
 
     /// <summary>

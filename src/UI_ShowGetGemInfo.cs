@@ -15,30 +15,30 @@ public class UI_ShowGetGemInfo : MonoBehaviour {
 
     void Update ()
     {
-        int maxVideoCount = 0;
+        int remainingVideoCount = 0;
         int getCount = 0;
         switch(showType)
         {
             case ShowType.Gem:
                 // Remaining views today are the daily cap minus views used: 1 for gems, 10 for
                 // moves and lives. With 3 moves views used, 7 are shown.
-                maxVideoCount = 1 - PlayerDataManager.inter.playerNewDayData.videoGetGem;
+                remainingVideoCount = PlayerDataManager.maxVideoGetGemCount - PlayerDataManager.inter.playerNewDayData.videoGetGem;
                 // The reward per view is 10 gems, or 1 for moves and lives.
-                getCount = 10;
+                getCount = PlayerDataManager.GetVideoGemQuota;
                 break;
             case ShowType.Moves:
-                maxVideoCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetMoves;
-                getCount = 1;
+                remainingVideoCount = PlayerDataManager.maxVideoGetMovesCount - PlayerDataManager.inter.playerNewDayData.videoGetMoves;
+                getCount = PlayerDataManager.GetVideoMovesQuota;
                 break;
             case ShowType.Energy:
-                maxVideoCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetLives;
-                getCount = 1;
+                remainingVideoCount = PlayerDataManager.maxVideoGetLivesCount - PlayerDataManager.inter.playerNewDayData.videoGetLives;
+                getCount = PlayerDataManager.GetVideoLivesQuota;
                 break;
         }
         // The remaining-count label is optional; the reward label is always set.
         if (countText != null)
         {
-            countText.text = maxVideoCount.ToString();
+            countText.text = remainingVideoCount.ToString();
         }
         getCountText.text ="X"+ getCount;
     }

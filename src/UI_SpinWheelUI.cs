@@ -244,7 +244,7 @@ public class UI_SpinWheelUI : Cyvotor_ComponentSingletonObject<UI_SpinWheelUI>
 		// Picks 8 distinct entries without replacement; bonusData needs at least 8 items or the
 		// index range becomes empty and this fails.
 		while (result.Count < 8) {
-			GameBonusData rbd = setForItems [UnityEngine.Random.Range (0, setForItems.Count)];
+			GameBonusData rbd = setForItems [Random.Range (0, setForItems.Count)];
 			result.Add (rbd);
 			setForItems.Remove (rbd);
 		}

@@ -35,8 +35,8 @@ public class UI_StoreLivesUI : UI_StoreUI
 		string str = "FULL";
 		// Counts down from a 1800-second refill interval while below 5 lives, e.g. 600 seconds
 		// elapsed shows 20 minutes left.
-		if (PlayerDataManager.inter.lives < 5)
-			str = Cyvotor_GameTool.TimeString (1800 - TimeManager.inter.getLastLivesTimeSpace, 2);
+		if (PlayerDataManager.inter.lives < PlayerDataManager.maxLives)
+			str = Cyvotor_GameTool.TimeString (PlayerDataManager.getLivesTime - TimeManager.inter.getLastLivesTimeSpace, 2);
 		livesTimeText.text = str;
 
 		// Repaints icons only when the lives count changes.

@@ -16,17 +16,17 @@ public class UI_StoreUI : MonoBehaviour
 		if (goods == null)
 			return;
 		for (int i = 0; i < goodsItems.Length; i++) {
-			UI_StoreGoodsUI gui_CoinGoods = goodsItems [i];
-			if (gui_CoinGoods != null) {
+			UI_StoreGoodsUI goodsUI = goodsItems [i];
+			if (goodsUI != null) {
 				// Rows with no matching goods entry are hidden, so a page can have more rows than
 				// goods.
 				if (goods.GetGoods (i) != null) {
-					gui_CoinGoods.SetData (goods.GetGoods (i));
+					goodsUI.SetData (goods.GetGoods (i));
 					// SetNewListener is used so repeated Start calls do not stack click handlers.
-					gui_CoinGoods.payButton.SetNewListener (UI_StoreManagerUI.instance.BuyButton_OnClick);
-					gui_CoinGoods.gameObject.SetActive (true);
+					goodsUI.payButton.SetNewListener (UI_StoreManagerUI.instance.BuyButton_OnClick);
+					goodsUI.gameObject.SetActive (true);
 				} else {
-					gui_CoinGoods.gameObject.SetActive (false);
+					goodsUI.gameObject.SetActive (false);
 				}
 			}
 		}

@@ -67,13 +67,13 @@ public class UI_WinUI : MonoBehaviour
 		Cyvotor_GameCenter.ReportGameLevelTop (GameController.getGameLevel.levelID + 1);
 
 		// 添加关卡开始计次数.
-		GameLevel ggg = GameController.getGameLevel;
+		GameLevel gameLevel = GameController.getGameLevel;
 		// The count is raised before reporting, so analytics receives the total including this
 		// win.
-		if (ggg != null) {
-			ggg.AddPlayCount ();
+		if (gameLevel != null) {
+			gameLevel.AddPlayCount ();
 			// 添加关卡成功事件
-			Cyvotor_UnityAnalytics.GameOver(ggg.levelID, ggg.GetPlayCount());
+			Cyvotor_UnityAnalytics.GameOver(gameLevel.levelID, gameLevel.GetPlayCount());
 		}
     }
 
