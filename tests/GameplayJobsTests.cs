@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The gameplay jobs (JOBS.md 8-18, 21-23) played through the host's commands with seed 7.
+// The gameplay jobs played through the host's commands with seed 7.
 // Levels: 1 Match (preset 6x6), 2 tutorial, 4 Line, 5 hidden map, 6 creature, 7 obstacles (8x8), 8 reshuffle.
 public class GameplayJobsTests : HostSession
 {

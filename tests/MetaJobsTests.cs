@@ -6,9 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The meta jobs (JOBS.md 1-7, 33-39): launches, daily reset, lives, the map, choosing and starting a level,
+// The meta jobs: launches, daily reset, lives, the map, choosing and starting a level,
 // settings, language, rank, ads, rate-us and analytics. Between launches the saved game is changed as the
-// clock (DateTime.Now) and earlier play would have left it. No test for 40 (Facebook: an empty handler).
+// clock (DateTime.Now) and earlier play would have left it. No test for the Facebook button (an empty handler).
 public class MetaJobsTests : HostSession
 {
 	static string Ago(double minutes) => DateTime.Now.AddMinutes(-minutes).ToString(CultureInfo.InvariantCulture);

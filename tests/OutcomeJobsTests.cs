@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The jobs that end a level or spend the player's stock (JOBS.md 19-20, 24-32), driven by typed commands.
+// The jobs that end a level or spend the player's stock, driven by typed commands.
 public class OutcomeJobsTests : HostSession
 {
 	// First launch, seed 510: three wins of level 1 in a row; the first leaves 16 moves, whose clearing takes over 30 s.
@@ -74,7 +74,7 @@ public class OutcomeJobsTests : HostSession
 		Assert.Contains("LevelTitle: LEVEL:2", Run("click WinNextButton", "show"));
 	}
 
-	// The video's moves variant is in J26.
+	// The video's moves variant is in J26_OutOfMovesAfterAContinueTheLevelIsLostALifeTakenAndRetryReopensIt.
 	[Fact]
 	public void J25_TheContinueOfferSellsTimeForGemsOrAVideoAndSendsThePoorToTheCoinStore()
 	{
