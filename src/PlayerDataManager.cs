@@ -122,14 +122,8 @@ public class PlayerDataManager : MonoBehaviour {
                 TimeManager.SaveGetLivesTime();
             }
 
-            SetValidate(ref _lives, value);
-            // SetValidate has already floored the value at 0 and saved; this caps it at maxLives
-            // and saves the capped value.
-            if (_lives > maxLives)
-            {
-                _lives = maxLives;
-                Save();
-            }
+            // Capped at maxLives here, so SetValidate floors at 0 and saves the value that is kept.
+            SetValidate(ref _lives, Mathf.Min(value, maxLives));
         }
     }
 
