@@ -230,7 +230,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 		{
 			// Group IDs beyond the map data wrap around by modulo; e.g. 7 groups of data and group
 			// 9 uses entry 2.
-			int wrappedID = groupID % this.gameLevelMapData.Length;
+			int wrappedID = groupID - this.gameLevelMapData.Length * (int)((float)groupID / this.gameLevelMapData.Length);
 			if (wrappedID < this.gameLevelMapData.Length)
 			{
 				mapData = this.gameLevelMapData[wrappedID];
