@@ -259,8 +259,8 @@ public class UI_GameLevelSelectUI : MonoBehaviour
 		{
 			GameLevel level = levelGroup.GetLevel(i);
 			GameObject iconObj = Instantiate(levelIcon.gameObject, groupBackground.transform);
-			levelIconList.Add(iconObj.GetComponent<UI_GameLevelIcon>());
 			UI_GameLevelIcon icon = iconObj.GetComponent<UI_GameLevelIcon>();
+			levelIconList.Add(icon);
 			icon.SetLevel(level);
 			icon.GetComponent<GUI_Button>().SetNewListener(levelIcon_OnClick);
 			// Spreads levels evenly over the path from 0 to 1; a single level sits at 0 to avoid
